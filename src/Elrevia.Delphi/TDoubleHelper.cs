@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Globalization;
+
+namespace Elrevia.Delphi
+{
+    [ComVisible(false), CLSCompliant(false)]
+    [TUnitName("Elrevia.Delphi.System"), TClassHelper(typeof(double))]
+    public class TDoubleHelper
+    {
+        [TMethod(38)]
+        public static bool TryParse(string S, NumberStyles Style, IFormatProvider Provider, out double Value)
+        {
+            try
+            {
+                Value = double.Parse(S, Style, Provider);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Units.System.ex = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
+                Value = 0;
+                Units.System.ex = null;
+                return false;
+            }
+        }
+    }
+}
