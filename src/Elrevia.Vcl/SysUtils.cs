@@ -146,6 +146,12 @@ namespace Elrevia.Vcl.Units
 
 		internal static readonly SeekOrigin[] SeekOrigins;
 
+		static SysUtils()
+		{
+			TRuntimeHelpersHelper.RunClassConstructor(typeof(Elrevia.Delphi.Units.System).TypeHandle);
+			InitUnit();
+		}
+
 		internal static void ConvertErrorFmt([In] string ResString, [In] params object[] Args) /* throws Exception */
 		{
 			throw new EConvertError(SysUtils.Format(ResString, Args));
@@ -227,7 +233,7 @@ namespace Elrevia.Vcl.Units
 		}
 
 		
-		public static string StringReplace([In] string S, [In] string OldPattern, [In] string NewPattern, TReplaceFlags Flags)
+		public static string StringReplace([In] string S, [In] string OldPattern, [In] string NewPattern, Elrevia.Vcl.TReplaceFlags Flags)
 		{
 			string result = "";
 			string SearchStr = "";
@@ -235,7 +241,7 @@ namespace Elrevia.Vcl.Units
 			string Srch = "";
 			SearchStr = S;
 			StringBuilder BI = new StringBuilder();
-			if ((Flags & TReplaceFlags.rfIgnoreCase) != 0)
+			if ((Flags & Elrevia.Vcl.TReplaceFlags.rfIgnoreCase) != 0)
 			{
 				if (!String.IsNullOrEmpty(S))
 				{
@@ -274,7 +280,7 @@ namespace Elrevia.Vcl.Units
 					BI.Append(NewPattern);
 				}
 				SearchStr = Elrevia.Delphi.Units.System.Copy_(SearchStr, I + (OldPattern != null ? OldPattern.Length : 0), Int32.MaxValue);
-				if ((Flags & TReplaceFlags.rfReplaceAll) == 0) 
+				if ((Flags & Elrevia.Vcl.TReplaceFlags.rfReplaceAll) == 0) 
 				{
 					BI.Append(SearchStr);
 					break;

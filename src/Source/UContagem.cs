@@ -416,6 +416,7 @@ namespace UContagem
 
         private void Contagem_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            e.Cancel = false;
             UDados.Units.UDados.FechaContagem();
             UDados.Units.UDados.FechaProdutos();
             if (UNet.Units.UNet.IsServerConnected())
@@ -533,7 +534,8 @@ namespace UContagem
                             {
                                 if (this.edQuantidade.Enabled)
                                 {
-                                    this.edQuantidade.Text = "";
+                                    if (sender == this.edCodigo)
+                                        this.edQuantidade.Text = "";
                                 }
                                 else if (UDados.Units.UDados.mParametros.Contagem == "2")
                                 {
@@ -571,7 +573,7 @@ namespace UContagem
                 if (sender == this.edQuantidade || sender == this.btOK)
                 {
                     UContagem.Units.UContagem.Quantidade = SysUtils.StrToIntDef(this.edQuantidade.Text, 0);
-                    result = UContagem.Units.UContagem.Quantidade <= 0 && UDados.Units.UDados.mParametros.Contagem != "4";
+                    result = result || UContagem.Units.UContagem.Quantidade <= 0 && UDados.Units.UDados.mParametros.Contagem != "4";
                 }
                 UContagem.Units.UContagem.isValidating = false;
             }

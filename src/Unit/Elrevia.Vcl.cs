@@ -13,6 +13,7 @@ namespace Elrevia.Vcl
 	public enum TSoundexLength : uint
 	{
 		MinValue = 1u,
+		slFour = 4u,
 		MaxValue = 2147483647u,
 	}
 

@@ -106,38 +106,38 @@ namespace UDados
     using Elrevia.Delphi;
 
     [StructLayout(LayoutKind.Auto)]
-    public struct RegistroItem
+    public struct h
     {
         public string Codigo;
         public string Nome;
 
-        static RegistroItem()
+        static h()
         {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(UDados.Units.UDados).TypeHandle);
         }
     }
 
     [StructLayout(LayoutKind.Auto)]
-    public struct RegistroContagem
+    public struct i
     {
         public string Codigo;
         public int Quantidade;
         public string Data;
         public string Hora;
 
-        static RegistroContagem()
+        static i()
         {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(UDados.Units.UDados).TypeHandle);
         }
     }
 
     [StructLayout(LayoutKind.Auto)]
-    public struct RegistroLicenca
+    public struct j
     {
         public string Autorizacao;
         public string Registro;
 
-        static RegistroLicenca()
+        static j()
         {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(UDados.Units.UDados).TypeHandle);
         }

@@ -101,8 +101,8 @@ namespace UFerramentas.Units
 
         s = SysUtils.Trim(Path);
 
-        if (s[s.Length - 1] != '\\')
-          s = String.Concat(s, "\\");
+        if (s[s.Length - 1] != SysUtils.PathDelim)
+          s = String.Concat(s, SysUtils.PathDelim);
 
         IncludeBackslash = s;
         return IncludeBackslash;

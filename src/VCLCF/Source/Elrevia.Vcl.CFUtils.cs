@@ -503,7 +503,7 @@ namespace Elrevia.Vcl
 						break;
 					case UnmanagedType.ByValTStr:
 						Buf = Elrevia.Delphi.Units.System.WideBytesOf(Temp);
-						Array.Resize(ref Buf, Math.Max(0, MA.SizeConst * Marshal.SystemDefaultCharSize));
+						Array.Resize(ref Buf, System.Math.Max(0, MA.SizeConst * Marshal.SystemDefaultCharSize));
 						Marshal.Copy(Buf, 0, new IntPtr(ABuffer.ToInt32() + Offset), (Buf != null) ? Buf.Length : 0);
 						Offset = Offset + ((Buf != null) ? Buf.Length : 0);
 						break;

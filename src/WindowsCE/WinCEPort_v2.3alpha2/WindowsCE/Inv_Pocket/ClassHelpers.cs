@@ -59,4 +59,56 @@ namespace Garvezo.WindowsCE
     AddRange(FInstance as System.Windows.Forms.Menu.MenuItemCollection, items);
     }
 }
+
+    [Elrevia.Delphi.TClassHelper(typeof(System.Windows.Forms.Control))]
+    [System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
+    [Elrevia.Delphi.TUnitName("Garvezo.WindowsCE.ClassHelpers")]
+    public class ControlHelper : Elrevia.Delphi.TClassHelperBase
+    {
+        [Elrevia.Delphi.TMethod(32u)]
+        public static void SuspendLayout(System.Windows.Forms.Control Self)
+        {
+            Self.SuspendLayout();
+        }
+
+        [Elrevia.Delphi.TMethod(32u)]
+        public static void ResumeLayout(System.Windows.Forms.Control Self, bool PerformLayout)
+        {
+            Self.ResumeLayout(PerformLayout);
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        [Elrevia.Delphi.TMethod(32u)]
+        public static void set_Name(System.Windows.Forms.Control Self, [System.Runtime.InteropServices.In] string Value)
+        {
+            Self.Name = Value;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        [Elrevia.Delphi.TMethod(32u)]
+        public static void set_TabIndex(System.Windows.Forms.Control Self, [System.Runtime.InteropServices.In] int Value)
+        {
+            Self.TabIndex = Value;
+        }
+    }
+
+    [Elrevia.Delphi.TClassHelper(typeof(System.Windows.Forms.Form))]
+    [System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
+    [Elrevia.Delphi.TUnitName("Garvezo.WindowsCE.ClassHelpers")]
+    public class FormHelper : Elrevia.Delphi.TClassHelperBase
+    {
+        [System.Runtime.CompilerServices.SpecialName]
+        [Elrevia.Delphi.TMethod(32u)]
+        public static System.Drawing.Size get_AutoScaleBaseSize(System.Windows.Forms.Form Self)
+        {
+            return Self.AutoScaleBaseSize;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        [Elrevia.Delphi.TMethod(32u)]
+        public static void set_AutoScaleBaseSize(System.Windows.Forms.Form Self, [System.Runtime.InteropServices.In] System.Drawing.Size Value)
+        {
+            Self.AutoScaleBaseSize = Value;
+        }
+    }
 }
