@@ -65,6 +65,7 @@ public sealed class Programa
 	public void Executa()
 	{
 		Em<UAbertura.Abertura>(Tela => Tela.Close());
+		UDados.Units.UDados.LocalEU = null;
 		Thread Ui = new Thread(() =>
 		{
 			Prazo = DateTime.Now.AddSeconds(10);
@@ -171,6 +172,22 @@ public sealed class Programa
 			"<Servidor>" + Servidor + "</Servidor><Porta>" + Porta + "</Porta><Buffer>512</Buffer><Timeout>10000</Timeout><TermIdent>WinMobile</TermIdent>" +
 			"<Legenda>Nº Local</Legenda><Numero>S</Numero><Contagem>" + Contagem + "</Contagem><Produto>" + Produto + "</Produto>" +
 			"<Sumario>" + Sumario + "</Sumario><AutoEnter>S</AutoEnter></Parametros></InvPocket>");
+	}
+
+	/// <summary>Writes Locais.xml and each local's counts, from texts such as "1:A=2,B=3".</summary>
+	public static void Coleta(params string[] Locais)
+	{
+		string Ids = "";
+		foreach (string Local in Locais)
+		{
+			string[] Partes = Local.Split(':');
+			string Contagens = "";
+			foreach (string Item in Partes[1].Split(','))
+				Contagens += "<Contagem><Codigo>" + Item.Split('=')[0] + "</Codigo><Quantidade>" + Item.Split('=')[1] + "</Quantidade><Data>2026-01-02</Data><Hora>10:00:00</Hora></Contagem>";
+			File.WriteAllText(Arquivo("Contagem " + Partes[0] + ".xml"), "<?xml version=\"1.0\" standalone=\"yes\"?><InvPocket>" + Contagens + "</InvPocket>");
+			Ids += "<Locais><Id>" + Partes[0] + "</Id></Locais>";
+		}
+		File.WriteAllText(Arquivo("Locais.xml"), "<?xml version=\"1.0\" standalone=\"yes\"?><InvPocket>" + Ids + "</InvPocket>");
 	}
 
 	/// <summary>The rows of one of the program's XML tables, as the program itself reads them.</summary>

@@ -428,6 +428,7 @@ namespace UInventario
 			if ((object)UDados.Units.UDados.RLocais != null)
 			{
 				UDados.Units.UDados.TLocais.Rows.Remove(UDados.Units.UDados.RLocais);
+				UDados.Units.UDados.GLocais = true;
 				UDados.Units.UDados.GravaLocais();
 			}
 		}
