@@ -48,10 +48,12 @@ public sealed class Programa
 	}
 
 	/// <summary>Waits for a MessageBox whose text holds Texto, and answers it.</summary>
-	public Programa Responde(string Texto, DialogResult Resposta)
+	public Programa Responde(string Texto, DialogResult Resposta, Action Antes = null)
 	{
 		Passos.Add(new KeyValuePair<Type, Action<Form>>(typeof(MessageBox), Caixa =>
 		{
+			if (Antes != null)
+				Antes();
 			string Mensagem = (string)Caixa.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Caixa);
 			Mensagens.Add(Mensagem);
 			Caixa.DialogResult = Resposta;
@@ -166,10 +168,10 @@ public sealed class Programa
 	}
 
 	/// <summary>Writes Parametros.xml as the program does, with the given values over its defaults.</summary>
-	public static void Parametros(string Contagem, string Produto, string Sumario, string Servidor = "", int Porta = 2500)
+	public static void Parametros(string Contagem, string Produto, string Sumario, string Servidor = "", int Porta = 2500, string Terminal = "WinMobile")
 	{
 		File.WriteAllText(Arquivo("Parametros.xml"), "<?xml version=\"1.0\" standalone=\"yes\"?><InvPocket><Parametros>" +
-			"<Servidor>" + Servidor + "</Servidor><Porta>" + Porta + "</Porta><Buffer>512</Buffer><Timeout>10000</Timeout><TermIdent>WinMobile</TermIdent>" +
+			"<Servidor>" + Servidor + "</Servidor><Porta>" + Porta + "</Porta><Buffer>512</Buffer><Timeout>10000</Timeout><TermIdent>" + Terminal + "</TermIdent>" +
 			"<Legenda>Nº Local</Legenda><Numero>S</Numero><Contagem>" + Contagem + "</Contagem><Produto>" + Produto + "</Produto>" +
 			"<Sumario>" + Sumario + "</Sumario><AutoEnter>S</AutoEnter></Parametros></InvPocket>");
 	}

@@ -606,7 +606,7 @@ namespace UContagem
             try
             {
                 UNet.Units.UNet.remoteIPAddress = System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
-                UNet.Units.UNet.iPorta = (ushort)(System.Convert.ToInt16(UDados.Units.UDados.mParametros.Porta));
+                UNet.Units.UNet.iPorta = (ushort)(System.Convert.ToUInt16(UDados.Units.UDados.mParametros.Porta));
                 UNet.Units.UNet.iBuffer = (ushort)UDados.Units.UDados.mParametros.Buffer;
                 UNet.Units.UNet.iTimeout = (uint)UDados.Units.UDados.mParametros.Timeout;
             }
