@@ -45,10 +45,11 @@ public sealed class ServidorInvPPC : IDisposable
 	/// <summary>Waits a few seconds at most for what InvPPC prints or stores as the packages arrive.</summary>
 	public bool Espera(Func<bool> Condicao)
 	{
-		for (int I = 0; I < 100 && !Condicao(); I++)
-			Thread.Sleep(50);
-		lock (Linhas)
-			return Condicao();
+		for (int I = 0; I < 100; I++, Thread.Sleep(50))
+			lock (Linhas)
+				if (Condicao())
+					return true;
+		return false;
 	}
 
 	public void Dispose()

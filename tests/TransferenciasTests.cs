@@ -136,7 +136,7 @@ public class TransferenciasTests
 				.Em<Inventario>(Tela => Tela.Close())
 				.Executa();
 
-			Assert.Contains("Consulta: 555 Lapis preto", Servidor.Linhas);
+			Assert.True(Servidor.Espera(() => Servidor.Linhas.Contains("Consulta: 555 Lapis preto")));
 		}
 
 		Assert.Contains("555; Lapis preto", Mostrado);
