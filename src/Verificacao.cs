@@ -42,7 +42,6 @@ namespace UVerificacao
             // 
             this.DataGrid1.HeaderForeColor = System.Drawing.SystemColors.ControlText;
             this.DataGrid1.Location = new System.Drawing.Point(5, 5);
-            this.DataGrid1.ReadOnly = true;
             ControlHelper.set_Name(this.DataGrid1, "DataGrid1");
             this.DataGrid1.Size = new System.Drawing.Size(302, 250);
             ControlHelper.set_TabIndex(this.DataGrid1, 0);
