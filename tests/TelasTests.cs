@@ -232,6 +232,7 @@ public class TelasTests
 
 		Assert.Equal(new[] { "1 2 5", "2 1 5" }, Linhas);
 		Assert.Equal("Total: 2 locais, 3 registros, 10 unidades", Total);
+		Assert.Null(UDados.Units.UDados.LocalEU);
 	}
 
 	[Fact]
