@@ -18,9 +18,6 @@ public sealed class Programa
 {
 	public static readonly string Pasta = Path.GetDirectoryName(typeof(UAbertura.Abertura).Assembly.Location);
 
-	/// <summary>Texts of the MessageBoxes answered, in order.</summary>
-	public readonly List<string> Mensagens = new List<string>();
-
 	private readonly List<KeyValuePair<Type, Action<Form>>> Passos = new List<KeyValuePair<Type, Action<Form>>>();
 	private int Atual;
 	private DateTime Prazo;
@@ -55,7 +52,6 @@ public sealed class Programa
 			if (Antes != null)
 				Antes();
 			string Mensagem = (string)Caixa.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Caixa);
-			Mensagens.Add(Mensagem);
 			Caixa.DialogResult = Resposta;
 			if (Mensagem.IndexOf(Texto, StringComparison.Ordinal) < 0)
 				throw new Exception("MessageBox inesperada: " + Mensagem);
