@@ -207,7 +207,7 @@ public class Transferencias : Form
 						UDados.Units.UDados.AbreProdutos();
 						int registros = UDados.Units.UDados.TProdutos.Rows.Count;
 						UDados.Units.UDados.GravaProdutos();
-						if (registros >= 0)
+						if (registros >= 0 && !UNet.Units.UNet.hasError)
 						{
 							this.ShowMessage(SysUtils.Format("%s: %d registros recebidos", new object[]
 							{
@@ -215,7 +215,10 @@ public class Transferencias : Form
 								registros
 							}), Color.SteelBlue);
 						}
-						MessageBox.Show("Arquivo recebido!");
+						if (!UNet.Units.UNet.hasError)
+						{
+							MessageBox.Show("Arquivo recebido!");
+						}
 					}
 					else
 					{
@@ -431,10 +434,10 @@ public class Transferencias : Form
 					{
 						UDados.Units.UDados.Resposta = MessageBox.Show(SysUtils.Format("Descarregados %d de %d locais e %d de %d contagens.\rApagar dados coletados?", new object[]
 						{
-							locais,
 							locaisEnviados,
-							contagens,
-							contagensEnviadas
+							locais,
+							contagensEnviadas,
+							contagens
 						}), "Confirmação", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 						if (UDados.Units.UDados.Resposta == DialogResult.Yes)
 						{

@@ -430,6 +430,7 @@ namespace UDados.Units
 				TObjectHelper.Free(DProdutos);
 			}
 			AProdutos = false;
+			RProdutos = null;
 		}
 		
 		/// <summary>
@@ -649,6 +650,7 @@ namespace UDados.Units
 				TObjectHelper.Free(DContagem);
 			}
 			AContagem = false;
+			RContagem = null;
 		}
 		
 		/// <summary>

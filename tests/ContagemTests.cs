@@ -62,6 +62,18 @@ public class ContagemTests
 	}
 
 	[Fact]
+	public void MesmoCodigoEmOutroLocalContaNoArquivoDele()
+	{
+		Programa.Parametros("1", "N", "N");
+		Programa.Coleta("2:B=1");
+		Fecha(Conta("1", Informa("A", "5")).Em<Contagem>(Tela => Tela.Close())
+			.Em<Inventario>(Tela => { Programa.Digita(Tela, "TextBox1", "2"); Programa.Clica(Tela, "Button3"); }).Em<Contagem>(Informa("A", "3")));
+
+		Assert.Equal("5", Quantidade("1", "A"));
+		Assert.Equal("3", Quantidade("2", "A"));
+	}
+
+	[Fact]
 	public void LeiturasSucessivasSomamUm()
 	{
 		Programa.Parametros("2", "N", "N");

@@ -29,6 +29,11 @@ public class RegrasTests
 		Assert.Equal("", Dados.mProdutos.Codigo);
 		Assert.Equal("", Dados.mProdutos.Nome);
 		Assert.False(Dados.ProcuraProduto(""));
+		Assert.True(Dados.ProcuraProduto("789"));
+		Dados.FechaProdutos();
+		File.WriteAllText(Programa.Arquivo("Produtos.xml"), "<?xml version=\"1.0\" standalone=\"yes\"?><InvPocket><Produtos><Codigo>789</Codigo><Nome>Caneta preta</Nome></Produtos></InvPocket>");
+		Assert.True(Dados.ProcuraProduto("789"));
+		Assert.Equal("Caneta preta", Dados.mProdutos.Nome);
 		Dados.FechaProdutos();
 	}
 
@@ -153,5 +158,57 @@ public class RegrasTests
 		Assert.NotEqual(0, Codigo);
 		Assert.Equal(-8, Delphi.Val(" -8", ref Codigo));
 		Assert.Equal(0, Codigo);
+	}
+
+	[Fact]
+	public void MonthDaysFevereiroBissexto()
+	{
+		Assert.Equal(28, SysUtils.MonthDays[0][2]);
+		Assert.Equal(29, SysUtils.MonthDays[1][2]);
+	}
+
+	[Fact]
+	public void RenameFileRecusaDestinoExistente()
+	{
+		File.WriteAllText(Programa.Arquivo("a.bak"), "a");
+		File.WriteAllText(Programa.Arquivo("b.bak"), "b");
+		Assert.False(SysUtils.RenameFile(Programa.Arquivo("a.bak"), Programa.Arquivo("b.bak")));
+		Assert.Equal("b", File.ReadAllText(Programa.Arquivo("b.bak")));
+		Assert.True(SysUtils.RenameFile(Programa.Arquivo("a.bak"), Programa.Arquivo("c.bak")));
+	}
+
+	[Fact]
+	public void TextFechadoOuNoFimComoNoDelphi()
+	{
+		Delphi.InOutRes = 0;
+		new Text { Mode = 55216 }.WriteWideString("x", 0);
+		Assert.Equal(105, Delphi.InOutRes);
+		Assert.True(new Text { Mode = 55217, Reader = new StringReader("") }.SeekEoln());
+		Assert.True(new Text { Mode = 55217, Reader = new StringReader("  ") }.SeekEoln());
+		Assert.False(new Text { Mode = 55217, Reader = new StringReader(" a") }.SeekEoln());
+	}
+
+	public struct Interna { public int Valor; }
+
+	public struct Registro
+	{
+		public ushort Curto;
+		public int Inteiro;
+		public bool Ativo;
+		public double Preco;
+		public Interna Aninhada;
+		public string Nome;
+	}
+
+	[Fact]
+	public void TMarshalHelperIdaEVolta()
+	{
+		Registro Origem = new Registro { Curto = 7, Inteiro = -3, Ativo = true, Preco = 2.5, Aninhada = new Interna { Valor = 9 }, Nome = "Caneta" };
+		IntPtr Buffer = TMarshalHelper.AllocHGlobal(TMarshalHelper.SizeOf(typeof(Registro)));
+		TMarshalHelper.StructureToPtr(Origem, Buffer, false);
+		Registro Lido = (Registro)TMarshalHelper.PtrToStructure(Buffer, typeof(Registro));
+		TMarshalHelper.DestroyStructure(Buffer, typeof(Registro));
+		TMarshalHelper.FreeHGlobal(Buffer);
+		Assert.Equal(Origem, Lido);
 	}
 }

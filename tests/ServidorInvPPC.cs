@@ -54,8 +54,10 @@ public sealed class ServidorInvPPC : IDisposable
 
 	public void Dispose()
 	{
-		Processo.Kill();
+		if (!Processo.HasExited)
+			Processo.Kill();
 		Processo.WaitForExit();
-		Directory.Delete(Recebidos, true);
+		if (Directory.Exists(Recebidos))
+			Directory.Delete(Recebidos, true);
 	}
 }

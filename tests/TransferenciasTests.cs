@@ -93,6 +93,26 @@ public class TransferenciasTests
 	}
 
 	[Fact]
+	public void CarregarSemInvPPCMantemOsProdutos()
+	{
+		string Antigos = "<?xml version=\"1.0\" standalone=\"yes\"?><InvPocket><Produtos><Codigo>1</Codigo><Nome>Borracha</Nome></Produtos></InvPocket>";
+		File.WriteAllText(Programa.Arquivo("Produtos.xml"), Antigos);
+		string Estado = null;
+		using (ServidorInvPPC Servidor = new ServidorInvPPC(Produtos))
+		{
+			Programa.Parametros("2", "N", "N", "127.0.0.1", Servidor.Porta);
+			Conecta()
+				.Em<Transferencias>(Tela => Programa.Clica(Tela, "bCarregar"))
+				.Responde("Carregar o arquivo de produtos?", DialogResult.Yes, Servidor.Dispose)
+				.Em<Transferencias>(Tela => { Estado = Mensagem(Tela); Tela.Close(); })
+				.Executa();
+		}
+
+		Assert.Equal("InvPPC não conectado!", Estado);
+		Assert.Equal("Borracha", Programa.Tabela("Produtos.xml", "Produtos")[0]["Nome"]);
+	}
+
+	[Fact]
 	public void DescarregarEnviaOsLocaisEApaga()
 	{
 		Programa.Coleta("1:A=2,B=3", "2:C=5");

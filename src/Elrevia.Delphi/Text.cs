@@ -72,7 +72,8 @@ namespace Elrevia.Delphi
             bool result = false;
             if (Mode == 55217)
             {
-                char ch = (char)Reader.Peek();
+                int n = Reader.Peek();
+                char ch = (n == -1) ? '\x001a' : (char)n;
                 if (ch <= ' ')
                 {
                     do
@@ -83,7 +84,8 @@ namespace Elrevia.Delphi
                             break;
                         }
                         Reader.Read();
-                        ch = (char)Reader.Peek();
+                        n = Reader.Peek();
+                        ch = (n == -1) ? '\x001a' : (char)n;
                     }
                     while (ch <= ' ');
                 }
@@ -340,7 +342,7 @@ namespace Elrevia.Delphi
 
         public Text WriteWideChar(char Ch, int Width)
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 if (Width > 1)
                 {
@@ -362,7 +364,7 @@ namespace Elrevia.Delphi
 
         public void WriteLn()
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 Writer.WriteLine();
                 Writer.Flush();
@@ -380,7 +382,7 @@ namespace Elrevia.Delphi
 
         public Text WriteWideString([In] string S, int Width)
         {
-            if ((Mode & 55218) != 0)
+            if ((Mode & 55218) == 55218)
             {
                 if (Width > 0)
                 {

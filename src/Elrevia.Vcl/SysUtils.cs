@@ -96,7 +96,7 @@ namespace Elrevia.Vcl.Units
 		public static string ListSeparator = ",";
 
 		
-		public static readonly ushort[][] MonthDays = new ushort[][] { new ushort[] { 0, 31, 29, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31, 0 }, new ushort[] { 0, 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31, 0 } };
+		public static readonly ushort[][] MonthDays = new ushort[][] { new ushort[] { 0, 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31, 0 }, new ushort[] { 0, 31, 29, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31, 0 } };
 
 		
 		public static string HexDisplayPrefix = "$";
@@ -983,8 +983,18 @@ namespace Elrevia.Vcl.Units
 			result = File.Exists(OldName);
 			if (result)
 			{
-				System.IO.File.Move(OldName, NewName);
-				result = File.Exists(NewName);
+				try
+				{
+					System.IO.File.Move(OldName, NewName);
+					result = File.Exists(NewName);
+				}
+				catch (Exception Ex)
+				{
+					object E = Ex is RuntimeWrappedException ? ((RuntimeWrappedException)Ex).WrappedException : Ex;
+					Elrevia.Delphi.Units.System.ExceptObject = E;
+					result = false;
+					Elrevia.Delphi.Units.System.ExceptObject = null;
+				}
 			}
 			return result;
 		}

@@ -121,7 +121,8 @@ namespace UNet.Units
             ClearBuffer(ref Buffer);
 
             try
-              { ClientSocket.Receive(Buffer);
+              { if (ClientSocket.Receive(Buffer) == 0)
+                  ClientSocket.Close(); // conexao encerrada pelo InvPPC
                 t = System.gi(Encoding.ASCII.GetChars(Buffer));
                 t = SysUtils.StringReplace(t, "\0", "", Elrevia.Vcl.TReplaceFlags.rfReplaceAll | Elrevia.Vcl.TReplaceFlags.rfIgnoreCase);
               }

@@ -29,6 +29,7 @@ namespace Elrevia.Vcl
 			FieldInfo FI = null;
 			System.Object[] Attributes = null;
 			MarshalAsAttribute MA = null;
+			int Nested = 0;
 			try
 			{
 				Fields = AType.GetFields();
@@ -45,14 +46,15 @@ namespace Elrevia.Vcl
 						}
 						else
 						{
-							Offset += sizeof(IntPtr);
+							Offset += System.Math.Max(Marshal.SizeOf(T), sizeof(IntPtr));
 						}
 					}
 					else
 					{
 						if (T.IsValueType)
 						{
-							InternalDestroyStructure(ABuffer, T, ref Offset);
+							Nested = Offset;
+							InternalDestroyStructure(ABuffer, T, ref Nested);
 							Offset += SizeOf(T);
 						}
 						else
@@ -316,7 +318,10 @@ namespace Elrevia.Vcl
 				case TypeCode.UInt32:
 				case TypeCode.UInt64:
 				case TypeCode.Int64:
-					Data = (new byte[(int)(sizeof(IntPtr))]);
+				case TypeCode.Boolean:
+				case TypeCode.Single:
+				case TypeCode.Double:
+					Data = (new byte[System.Math.Max(Marshal.SizeOf(AType), sizeof(IntPtr))]);
 					Marshal.Copy(new IntPtr(ABuffer.ToInt32() + Offset), Data, 0, (Data != null) ? Data.Length : 0);
 					switch (Type.GetTypeCode(AType))
 					{
@@ -331,6 +336,15 @@ namespace Elrevia.Vcl
 							break;
 						case TypeCode.Int64:
 							Result = BitConverter.ToInt64(Data, 0);
+							break;
+						case TypeCode.Boolean:
+							Result = BitConverter.ToBoolean(Data, 0);
+							break;
+						case TypeCode.Single:
+							Result = BitConverter.ToSingle(Data, 0);
+							break;
+						case TypeCode.Double:
+							Result = BitConverter.ToDouble(Data, 0);
 							break;
 					}
 					break;
@@ -399,6 +413,15 @@ namespace Elrevia.Vcl
 				case TypeCode.Char:
 					Data = BitConverter.GetBytes((char)(AValue));
 					break;
+				case TypeCode.Boolean:
+					Data = BitConverter.GetBytes((bool)(AValue));
+					break;
+				case TypeCode.Single:
+					Data = BitConverter.GetBytes((float)(AValue));
+					break;
+				case TypeCode.Double:
+					Data = BitConverter.GetBytes((double)(AValue));
+					break;
 				case TypeCode.Object:
 					if (AValue.GetType().Equals(typeof(IntPtr)))
 					{
@@ -416,7 +439,7 @@ namespace Elrevia.Vcl
 			if (Data != null)
 			{
 				Marshal.Copy(Data, 0, new IntPtr(ABuffer.ToInt32() + Offset), (Data != null) ? Data.Length : 0);
-				Offset += (Data != null) ? Data.Length : 0;
+				Offset += (AValue is char) ? Data.Length : System.Math.Max(Data.Length, sizeof(IntPtr));
 			}
 			else
 			{
@@ -650,7 +673,7 @@ namespace Elrevia.Vcl
 				{
 					if (Type.GetTypeCode(T) != TypeCode.Char)
 					{
-						Result += sizeof(IntPtr);
+						Result += System.Math.Max(Marshal.SizeOf(T), sizeof(IntPtr));
 					}
 					else
 					{
