@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace Elrevia.Delphi
 {
@@ -76,5 +77,91 @@ namespace Elrevia.Delphi
 	[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
 	public class ExtendedAttribute : Attribute
 	{
+	}
+
+	[TUnitName("Elrevia.Delphi.System")]
+	[AttributeUsage(AttributeTargets.Enum)]
+	public class TInt32SubrangeAttribute : TSubrangeAttribute
+	{
+		// unit Elrevia.Delphi.System;
+
+		private int FMinValue = 0;
+		private int FMaxValue = 0;
+		private Type FBaseType = null;
+
+		public TInt32SubrangeAttribute(int AMinValue, int AMaxValue, Type ABaseType)
+		{
+			FMinValue = AMinValue;
+			FMaxValue = AMaxValue;
+			FBaseType = ABaseType;
+		}
+
+		public int MinValue
+		{
+			get
+			{
+				int Result = FMinValue;
+				return Result;
+			}
+		}
+
+		public int MaxValue
+		{
+			get
+			{
+				int Result = FMaxValue;
+				return Result;
+			}
+		}
+
+		public Type BaseType
+		{
+			get
+			{
+				Type Result = FBaseType;
+				return Result;
+			}
+		}
+
+
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class Meta : TSubrangeAttribute.x
+		{
+			public static TInt32SubrangeAttribute.Meta Instance = new TInt32SubrangeAttribute.Meta();
+			public Meta()
+			{
+				FInstanceTypeHandle = typeof(TInt32SubrangeAttribute).TypeHandle;
+				FClassParent = TSubrangeAttribute.x.dq;
+			}
+			public virtual System.Object Create(int AMinValue, int AMaxValue, Type ABaseType)
+			{
+				System.Object Result = new TInt32SubrangeAttribute(AMinValue, AMaxValue, ABaseType);
+				return Result;
+			} // Create
+		}
+	}
+
+	[TUnitName("Elrevia.Delphi.System")]
+	[AttributeUsage(AttributeTargets.Field)]
+	public class TResourceKeyStringAttribute : System.Attribute
+	{
+		// unit Elrevia.Delphi.System;
+
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class Meta : b
+		{
+			public static TResourceKeyStringAttribute.Meta Instance = new TResourceKeyStringAttribute.Meta();
+			public Meta()
+			{
+				FInstanceTypeHandle = typeof(TResourceKeyStringAttribute).TypeHandle;
+			}
+			public virtual System.Object Create()
+			{
+				System.Object Result = new TResourceKeyStringAttribute();
+				return Result;
+			} // Create
+		}
 	}
 }

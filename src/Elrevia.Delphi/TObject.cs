@@ -67,13 +67,4 @@ namespace Elrevia.Delphi
 			return Thread.CurrentThread.CurrentCulture;
 		}
 	}
-
-	public partial struct TDateTime
-	{
-		/// <summary>Dia da semana como no Delphi: 1 = domingo ... 7 = sabado.</summary>
-		public int DayOfWeek()
-		{
-			return (int)FValue.DayOfWeek + 1;
-		}
-	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for InvPPC, the PC-side program that InvPocket talks to over TCP (src/UNet), which cannot be had.
+// Stand-in for InvPPC, the PC-side program that InvPocket talks to over TCP (src/UNet.cs), which cannot be had.
 // Written from the client's side of the protocol alone: every package is XML text wrapped in <InvPocket>,
 // and the client reads until </InvPocket> or <InvPocket/>.
 //   Conectar  (TermIdent, Autorizacao, Registro, Versao) -> Conectar; Erro with Mensagem when no TermIdent is given

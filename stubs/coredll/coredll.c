@@ -1,6 +1,6 @@
 /*
  * Stand-in for Windows CE's core library (coredll.dll), which cannot be had off the device.
- * It holds only the six functions that src/CSharp/Elrevia.VclCF.Units/Windows/Windows.cs imports.
+ * It holds only the six functions that src/Elrevia.VclCF/Units/Windows.cs imports.
  * The build compiles it with gcc into libcoredll.so beside the executable, where Mono finds it
  * for "coredll.dll".
  */

@@ -655,6 +655,29 @@ namespace Elrevia.Delphi
             }
             return ((IConvertible)this.FValue).ToType(AType, AProvider);
         }
-        
+
+        /// <summary>Dia da semana como no Delphi: 1 = domingo ... 7 = sabado.</summary>
+        public int DayOfWeek()
+        {
+            return (int)FValue.DayOfWeek + 1;
+        }
+    }
+
+    [TAlias(typeof(TDateTime))]
+    public class TDate : TUniqueTypeModifier
+    {
+        public static Type GetImplType()
+        {
+            return typeof(TDateTime);
+        }
+    }
+
+    [TAlias(typeof(TDateTime))]
+    public class TTime : TUniqueTypeModifier
+    {
+        public static Type GetImplType()
+        {
+            return typeof(TDateTime);
+        }
     }
 }
