@@ -286,16 +286,16 @@ namespace UAbertura
 
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class bd: Elrevia.Delphi.b
+		public class MetaAbertura: Elrevia.Delphi.TClass
 		{
-			public static readonly Abertura.bd ev = new Abertura.bd();
+			public static readonly Abertura.MetaAbertura Instance = new Abertura.MetaAbertura();
 
-			static bd()
+			static MetaAbertura()
 			{
 				Elrevia.Delphi.TRuntimeHelpersHelper.RunClassConstructor(typeof(Abertura).TypeHandle);
 			}
 
-			public bd()
+			public MetaAbertura()
 			{
 				FInstanceTypeHandle = typeof(Abertura).TypeHandle;
 			}

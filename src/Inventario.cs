@@ -419,7 +419,7 @@ namespace UInventario
 		internal void ApagaLocal(System.String Local)
 		{
 			UDados.Units.UDados.FContagem = UDados.Units.UDados.strExecutablePath + @"Contagem.xml";
-			Elrevia.Delphi.Units.System.gb(" " + Local, ref UDados.Units.UDados.FContagem, Elrevia.Delphi.Units.System.Pos(".xml", UDados.Units.UDados.FContagem));
+			Elrevia.Delphi.Units.System.Insert(" " + Local, ref UDados.Units.UDados.FContagem, Elrevia.Delphi.Units.System.Pos(".xml", UDados.Units.UDados.FContagem));
 			if (System.IO.File.Exists(UDados.Units.UDados.FContagem))
 			{
 				Elrevia.Vcl.Units.SysUtils.DeleteFile(UDados.Units.UDados.FContagem);

@@ -112,7 +112,7 @@ namespace UListagem
 			}
             ComboBox1.Text = UDados.LocalEU;
 			UDados.AbreContagem();
-			RefresView();
+			RefreshView();
 		}
 
 		private void ComboBox1_SelectedIndexChanged(object sender, EventArgs e)
@@ -120,7 +120,7 @@ namespace UListagem
             UDados.FechaContagem();
             UDados.LocalEU = ComboBox1.Text;
             UDados.AbreContagem();
-            RefresView();
+            RefreshView();
 		}
 
 		private void DataGrid1_Click(object sender, EventArgs e)
@@ -163,7 +163,7 @@ namespace UListagem
             base.Dispose(Disposing);
         }
 
-        internal void RefresView()
+        internal void RefreshView()
         {
             Label3.Text = "";
             if (UDados.AContagem)
@@ -222,8 +222,8 @@ namespace UListagem
                 }
                 catch (Exception e)
                 {
-                    Elrevia.Delphi.Units.System.ex = e is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)e).WrappedException : e;
-                    Elrevia.Delphi.Units.System.ex = null;
+                    Elrevia.Delphi.Units.System.ExceptObject = e is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)e).WrappedException : e;
+                    Elrevia.Delphi.Units.System.ExceptObject = null;
                 }
 
                 ControlHelper.ResumeLayout(DataGrid1, false);
@@ -289,7 +289,7 @@ namespace UListagem
                 TRuntimeHelpersHelper.RunClassConstructor(typeof(Listagem).TypeHandle);
             }
 
-            public virtual object __n44d8890f883820620ec58307()
+            public virtual object Create()
             {
                 return new Listagem();
             }

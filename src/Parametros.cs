@@ -340,7 +340,7 @@ namespace UParametros
 		#region UParametros
 
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaParametros : Elrevia.Delphi.b
+		public class MetaParametros : Elrevia.Delphi.TClass
 		{
 			public static MetaParametros Instance;
 			public MetaParametros() {
@@ -354,7 +354,7 @@ namespace UParametros
 
 			#region Virtual methods
 
-			public override System.Object __n44d8890f883820620ec58307() {
+			public override System.Object Create() {
 				return new Parametros();
 			}
 

@@ -617,7 +617,7 @@ namespace UDados.Units
 				TContagem.PrimaryKey = Keys;
 				
 				FContagem = strExecutablePath + "Contagem.xml";
-				Elrevia.Delphi.Units.System.gb(" " + LocalEU, ref FContagem, Elrevia.Delphi.Units.System.Pos(".xml", FContagem));
+				Elrevia.Delphi.Units.System.Insert(" " + LocalEU, ref FContagem, Elrevia.Delphi.Units.System.Pos(".xml", FContagem));
 				
 				if (System.IO.File.Exists(FContagem)) {
 					DContagem.ReadXml(FContagem);

@@ -123,7 +123,7 @@ namespace UNet.Units
             try
               { if (ClientSocket.Receive(Buffer) == 0)
                   ClientSocket.Close(); // conexao encerrada pelo InvPPC
-                t = System.gi(Encoding.ASCII.GetChars(Buffer));
+                t = System.CharArrayToString(Encoding.ASCII.GetChars(Buffer));
                 t = SysUtils.StringReplace(t, "\0", "", Elrevia.Vcl.TReplaceFlags.rfReplaceAll | Elrevia.Vcl.TReplaceFlags.rfIgnoreCase);
               }
             catch (Exception)

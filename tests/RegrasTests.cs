@@ -134,15 +134,15 @@ public class RegrasTests
 		Assert.Equal(3, Delphi.Pos("xml", "a.xml"));
 		Assert.Equal(0, Delphi.Pos("", "abc"));
 		Assert.Equal(0, Delphi.Pos("z", "abc"));
-		Assert.Equal("bcd", Delphi.Copy_("abcdef", 2, 3));
+		Assert.Equal("bcd", Delphi.Copy("abcdef", 2, 3));
 		Assert.Equal("ab", Delphi.fz("abc", 0, 2));
 		Assert.Equal("bc", Delphi.fz("abc", 2, 100));
 		Assert.Equal("", Delphi.fz("abc", 5, 1));
 		string Arquivo = "/x/Contagem.xml";
-		Delphi.gb(" 7", ref Arquivo, Delphi.Pos(".xml", Arquivo));
+		Delphi.Insert(" 7", ref Arquivo, Delphi.Pos(".xml", Arquivo));
 		Assert.Equal("/x/Contagem 7.xml", Arquivo);
 		string Curto = "ab";
-		Delphi.gb("z", ref Curto, 10);
+		Delphi.Insert("z", ref Curto, 10);
 		Assert.Equal("abz", Curto);
 	}
 

@@ -16,7 +16,7 @@ namespace Elrevia.Delphi
 
         public override string ToString()
         {
-            return Units.System.gh(Data);
+            return Units.System.AnsiToString(Data);
         }
 
         [IndexerName("Chars")]
@@ -28,70 +28,70 @@ namespace Elrevia.Delphi
             }
             set
             {
-                Units.System.ga(ref Data, At, value);
+                Units.System.SetAnsiChar(ref Data, At, value);
             }
         }
 
         public int Length()
         {
-            return Units.System.fn(Data);
+            return Units.System.AnsiLength(Data);
         }
 
         public static AnsiString operator + ([In] AnsiString Left, [In] AnsiString Right)
         {
             AnsiString result = new AnsiString();
-            result.Data = Units.System.fx(Left.Data, Right.Data);
+            result.Data = Units.System.AnsiConcat(Left.Data, Right.Data);
             return result;
         }
 
         public static bool operator ==([In] AnsiString Left, [In] AnsiString Right)
         {
-            return Units.System.ft(Left.Data, Right.Data) == 0;
+            return Units.System.AnsiCompare(Left.Data, Right.Data) == 0;
         }
 
         public static bool operator !=([In] AnsiString Left, [In] AnsiString Right)
         {
-            return Units.System.ft(Left.Data, Right.Data) != 0;
+            return Units.System.AnsiCompare(Left.Data, Right.Data) != 0;
         }
 
         public static bool operator <([In] AnsiString Left, [In] AnsiString Right)
         {
-            return (Units.System.ft(Left.Data, Right.Data) < 0);
+            return (Units.System.AnsiCompare(Left.Data, Right.Data) < 0);
         }
 
         public static bool operator <=([In] AnsiString Left, [In] AnsiString Right)
         {
-            return (Units.System.ft(Left.Data, Right.Data) <= 0);
+            return (Units.System.AnsiCompare(Left.Data, Right.Data) <= 0);
         }
 
         public static bool operator >([In] AnsiString Left, [In] AnsiString Right)
         {
-            return (Units.System.ft(Left.Data, Right.Data) > 0);
+            return (Units.System.AnsiCompare(Left.Data, Right.Data) > 0);
         }
 
         public static bool operator >=([In] AnsiString Left, [In] AnsiString Right)
         {
-            return (Units.System.ft(Left.Data, Right.Data) >= 0);
+            return (Units.System.AnsiCompare(Left.Data, Right.Data) >= 0);
         }
 
         public static implicit operator AnsiString(string Value)
         {
             AnsiString result = new AnsiString();
-            result.Data = Units.System.gg(Value);
+            result.Data = Units.System.StringToAnsi(Value);
             return result;
         }
 
         public static implicit operator AnsiString(char Value)
         {
             AnsiString result = new AnsiString();
-            result.Data = Units.System.gd(Value);
+            result.Data = Units.System.CharToAnsi(Value);
             return result;
         }
 
         public static implicit operator AnsiString(AnsiChar Value)
         {
             AnsiString result = new AnsiString();
-            result.Data = Units.System.gc(Value);
+            result.Data = Units.System.AnsiCharToAnsi(Value);
             return result;
         }
 
@@ -104,7 +104,7 @@ namespace Elrevia.Delphi
 
         public static implicit operator String(AnsiString Value)
         {
-            return Units.System.gh(Value.Data);
+            return Units.System.AnsiToString(Value.Data);
         }
 
         public static implicit operator Byte[](AnsiString Value)
@@ -129,8 +129,8 @@ namespace Elrevia.Delphi
         public int CompareTo(object AValue)
         {
             if (AValue is AnsiString)
-                return Units.System.ft(Data, ((AnsiString)AValue).Data);
-            Units.System.InvalidCastError(Units.System.ey(typeof(Units.System), "Elrevia.Delphi.System:SInvalidCastString"));
+                return Units.System.AnsiCompare(Data, ((AnsiString)AValue).Data);
+            Units.System.InvalidCastError(Units.System.LoadResString(typeof(Units.System), "Elrevia.Delphi.System:SInvalidCastString"));
             return 0;
         }
 

@@ -31,11 +31,11 @@ namespace Elrevia.Delphi
 	public class TSubrangeAttribute : Attribute
 	{
 		[System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class x : b
+		public class MetaTSubrangeAttribute : TClass
 		{
-			public static x dq = new x();
+			public static MetaTSubrangeAttribute Instance = new MetaTSubrangeAttribute();
 
-			public x()
+			public MetaTSubrangeAttribute()
 			{
 				FInstanceTypeHandle = typeof(TSubrangeAttribute).TypeHandle;
 			}
@@ -126,13 +126,13 @@ namespace Elrevia.Delphi
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class Meta : TSubrangeAttribute.x
+		public class Meta : TSubrangeAttribute.MetaTSubrangeAttribute
 		{
-			public static TInt32SubrangeAttribute.Meta Instance = new TInt32SubrangeAttribute.Meta();
+			public static new TInt32SubrangeAttribute.Meta Instance = new TInt32SubrangeAttribute.Meta();
 			public Meta()
 			{
 				FInstanceTypeHandle = typeof(TInt32SubrangeAttribute).TypeHandle;
-				FClassParent = TSubrangeAttribute.x.dq;
+				FClassParent = TSubrangeAttribute.MetaTSubrangeAttribute.Instance;
 			}
 			public virtual System.Object Create(int AMinValue, int AMaxValue, Type ABaseType)
 			{
@@ -150,7 +150,7 @@ namespace Elrevia.Delphi
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class Meta : b
+		public class Meta : TClass
 		{
 			public static TResourceKeyStringAttribute.Meta Instance = new TResourceKeyStringAttribute.Meta();
 			public Meta()

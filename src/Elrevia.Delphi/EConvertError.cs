@@ -27,15 +27,15 @@ namespace Elrevia.Delphi
             public static EConvertError.TypeInfo type = new EConvertError.TypeInfo();
             public TypeInfo() { FInstanceTypeHandle = typeof(EConvertError).TypeHandle; }
 
-            public virtual object __n44d8890f883820620ec58307()
+            public virtual object Create()
             {
                 return new EConvertError();
             }
-            public virtual object __n44d8890f883820620ec58307(string message)
+            public virtual object Create(string message)
             {
                 return new EConvertError(message);
             }
-            public virtual object __n44d8890f883820620ec58307(string message, System.Exception innerException)
+            public virtual object Create(string message, System.Exception innerException)
             {
                 return new EConvertError(message, innerException);
             }

@@ -21,25 +21,25 @@ namespace Elrevia.Delphi
 
 		/* generated class for TEDiskFull */
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaEDiskFull : Elrevia.Delphi.ERuntimeError.aq {
+		public class MetaEDiskFull : Elrevia.Delphi.ERuntimeError.MetaERuntimeError {
 			
-			public static MetaEDiskFull Instance = new MetaEDiskFull();
+			public static new MetaEDiskFull Instance = new MetaEDiskFull();
 
 			public MetaEDiskFull() {
 				FInstanceTypeHandle = typeof(EDiskFull).TypeHandle;
-				FClassParent = Elrevia.Delphi.ERuntimeError.aq.ej;
+				FClassParent = Elrevia.Delphi.ERuntimeError.MetaERuntimeError.Instance;
 			}
 			#region Virtual methods
 
-			public override System.Object __n44d8890f883820620ec58307() {
+			public override System.Object Create() {
 				return new Elrevia.Delphi.EDiskFull();
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message) {
+			public override System.Object Create(System.String message) {
 				return new Elrevia.Delphi.EDiskFull(message);
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message, System.Exception innerException) {
+			public override System.Object Create(System.String message, System.Exception innerException) {
 				return new Elrevia.Delphi.EDiskFull(message, innerException);
 			}
 

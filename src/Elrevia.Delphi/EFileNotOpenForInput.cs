@@ -22,25 +22,25 @@ namespace Elrevia.Delphi
 
 		/* generated class for TEFileNotOpenForInput */
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaEFileNotOpenForInput : Elrevia.Delphi.ERuntimeError.aq {
+		public class MetaEFileNotOpenForInput : Elrevia.Delphi.ERuntimeError.MetaERuntimeError {
 			
-			public static MetaEFileNotOpenForInput Instance = new MetaEFileNotOpenForInput();
+			public static new MetaEFileNotOpenForInput Instance = new MetaEFileNotOpenForInput();
 
 			public MetaEFileNotOpenForInput() {
 				FInstanceTypeHandle = typeof(EFileNotOpenForInput).TypeHandle;
-				FClassParent = Elrevia.Delphi.ERuntimeError.aq.ej;
+				FClassParent = Elrevia.Delphi.ERuntimeError.MetaERuntimeError.Instance;
 			}
 			#region Virtual methods
 
-			public override System.Object __n44d8890f883820620ec58307() {
+			public override System.Object Create() {
 				return new Elrevia.Delphi.EFileNotOpenForInput();
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message) {
+			public override System.Object Create(System.String message) {
 				return new Elrevia.Delphi.EFileNotOpenForInput(message);
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message, System.Exception innerException) {
+			public override System.Object Create(System.String message, System.Exception innerException) {
 				return new Elrevia.Delphi.EFileNotOpenForInput(message, innerException);
 			}
 

@@ -22,25 +22,25 @@ namespace Elrevia.Delphi
 
 		/* generated class for TEFileNotOpenForOutput */
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaEFileNotOpenForOutput : Elrevia.Delphi.ERuntimeError.aq {
+		public class MetaEFileNotOpenForOutput : Elrevia.Delphi.ERuntimeError.MetaERuntimeError {
 			
-			public static MetaEFileNotOpenForOutput Instance = new MetaEFileNotOpenForOutput();
+			public static new MetaEFileNotOpenForOutput Instance = new MetaEFileNotOpenForOutput();
 
 			public MetaEFileNotOpenForOutput() {
 				FInstanceTypeHandle = typeof(EFileNotOpenForOutput).TypeHandle;
-				FClassParent = Elrevia.Delphi.ERuntimeError.aq.ej;
+				FClassParent = Elrevia.Delphi.ERuntimeError.MetaERuntimeError.Instance;
 			}
 			#region Virtual methods
 
-			public override System.Object __n44d8890f883820620ec58307() {
+			public override System.Object Create() {
 				return new Elrevia.Delphi.EFileNotOpenForOutput();
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message) {
+			public override System.Object Create(System.String message) {
 				return new Elrevia.Delphi.EFileNotOpenForOutput(message);
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message, System.Exception innerException) {
+			public override System.Object Create(System.String message, System.Exception innerException) {
 				return new Elrevia.Delphi.EFileNotOpenForOutput(message, innerException);
 			}
 

@@ -22,25 +22,25 @@ namespace Elrevia.Delphi
 
 		/* generated class for TEInvalidInput */
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaEInvalidInput : Elrevia.Delphi.ERuntimeError.aq {
+		public class MetaEInvalidInput : Elrevia.Delphi.ERuntimeError.MetaERuntimeError {
 			
-			public static MetaEInvalidInput Instance = new MetaEInvalidInput();
+			public static new MetaEInvalidInput Instance = new MetaEInvalidInput();
 
 			public MetaEInvalidInput() {
 				FInstanceTypeHandle = typeof(EInvalidInput).TypeHandle;
-				FClassParent = Elrevia.Delphi.ERuntimeError.aq.ej;
+				FClassParent = Elrevia.Delphi.ERuntimeError.MetaERuntimeError.Instance;
 			}
 			#region Virtual methods
 
-			public override System.Object __n44d8890f883820620ec58307() {
+			public override System.Object Create() {
 				return new Elrevia.Delphi.EInvalidInput();
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message) {
+			public override System.Object Create(System.String message) {
 				return new Elrevia.Delphi.EInvalidInput(message);
 			}
 
-			public override System.Object __n44d8890f883820620ec58307(System.String message, System.Exception innerException) {
+			public override System.Object Create(System.String message, System.Exception innerException) {
 				return new Elrevia.Delphi.EInvalidInput(message, innerException);
 			}
 

@@ -27,15 +27,15 @@ namespace Elrevia.Delphi
             public static ERangeError.TypeInfo type = new ERangeError.TypeInfo();
             public TypeInfo() { FInstanceTypeHandle = typeof(ERangeError).TypeHandle; }
 
-            public virtual object __n44d8890f883820620ec58307()
+            public virtual object Create()
             {
                 return new ERangeError();
             }
-            public virtual object __n44d8890f883820620ec58307(string message)
+            public virtual object Create(string message)
             {
                 return new ERangeError(message);
             }
-            public virtual object __n44d8890f883820620ec58307(string message, System.Exception innerException)
+            public virtual object Create(string message, System.Exception innerException)
             {
                 return new ERangeError(message, innerException);
             }

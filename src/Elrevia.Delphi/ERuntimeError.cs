@@ -18,26 +18,26 @@ namespace Elrevia.Delphi
         }
 
         [CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-        public class aq : b
+        public class MetaERuntimeError : TClass
         {
-            public static aq ej = new aq();
+            public static MetaERuntimeError Instance = new MetaERuntimeError();
 
-            public aq()
+            public MetaERuntimeError()
             {
                 FInstanceTypeHandle = typeof(ERuntimeError).TypeHandle;
             }
 
-            public override object __n44d8890f883820620ec58307()
+            public override object Create()
             {
                 return new ERuntimeError();
             }
 
-            public virtual object __n44d8890f883820620ec58307(string message)
+            public virtual object Create(string message)
             {
                 return new ERuntimeError(message);
             }
 
-            public virtual object __n44d8890f883820620ec58307(string message, Exception innerException)
+            public virtual object Create(string message, Exception innerException)
             {
                 return new ERuntimeError(message, innerException);
             }

@@ -25,12 +25,12 @@ namespace Elrevia.Delphi
 
         public override string ToString()
         {
-            return Units.System.gf(Data);
+            return Units.System.ShortStringToString(Data);
         }
 
         public string ToString(string AFormat, IFormatProvider AProvider)
         {
-            return Units.System.gl(Data, AFormat, AProvider);
+            return Units.System.FormatShortString(Data, AFormat, AProvider);
         }
 
         public byte[] Data;

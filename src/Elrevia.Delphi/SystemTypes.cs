@@ -22,7 +22,7 @@ namespace Elrevia.Delphi
 
 	public interface IProxySystemSupport
 	{
-		bool GetMethodAddress([TAliasTypeAttribute(typeof(b))] b AClass, [System.Runtime.InteropServices.InAttribute] string AName, out System.Reflection.MemberInfo ACode);
+		bool GetMethodAddress([TAliasTypeAttribute(typeof(TClass))] TClass AClass, [System.Runtime.InteropServices.InAttribute] string AName, out System.Reflection.MemberInfo ACode);
 	}
 
 	public delegate void _FinalizeHandler();

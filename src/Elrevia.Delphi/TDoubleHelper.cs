@@ -19,9 +19,9 @@ namespace Elrevia.Delphi
             }
             catch (Exception ex)
             {
-                Units.System.ex = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
+                Units.System.ExceptObject = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
                 Value = 0;
-                Units.System.ex = null;
+                Units.System.ExceptObject = null;
                 return false;
             }
         }

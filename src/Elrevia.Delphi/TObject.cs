@@ -8,12 +8,12 @@ namespace Elrevia.Delphi
 	/// Metaclasse (class of TObject): o tipo da instancia, a classe pai e o construtor virtual.
 	/// </summary>
 	[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-	public class b
+	public class TClass
 	{
 		protected RuntimeTypeHandle FInstanceTypeHandle;
-		protected b FClassParent;
+		protected TClass FClassParent;
 
-		public virtual object __n44d8890f883820620ec58307()
+		public virtual object Create()
 		{
 			return Activator.CreateInstance(Type.GetTypeFromHandle(FInstanceTypeHandle));
 		}

@@ -151,7 +151,7 @@ namespace Elrevia.Delphi
                     }
                 }
                 int code = 0;
-                result = Units.System.fa(builder.ToString(), ref code);
+                result = Units.System.Val(builder.ToString(), ref code);
                 if (code != 0)
                 {
                     Units.System.SetInOutRes(106);
@@ -190,7 +190,7 @@ namespace Elrevia.Delphi
                     }
                 }
                 int code = 0;
-                result = Units.System.fb(builder.ToString(), ref code);
+                result = Units.System.ValInt64(builder.ToString(), ref code);
                 if (code != 0)
                 {
                     Units.System.SetInOutRes(106);
@@ -229,7 +229,7 @@ namespace Elrevia.Delphi
                     }
                 }
                 int code = 0;
-                result = Units.System.fc(builder.ToString(), ref code);
+                result = Units.System.ValUInt64(builder.ToString(), ref code);
                 if (code != 0)
                 {
                     Units.System.SetInOutRes(106);
@@ -243,7 +243,7 @@ namespace Elrevia.Delphi
         public AnsiString ReadAnsiString()
         {
             AnsiString result = new AnsiString();
-            result.Data = Units.System.gg(this.ReadWideString());
+            result.Data = Units.System.StringToAnsi(this.ReadWideString());
             return result;
         }
 
@@ -278,10 +278,10 @@ namespace Elrevia.Delphi
         {
             ShortString result;
             result.Data = new byte[256];
-            byte[] src = Units.System.fy(this.ReadAnsiString().Data, 1, maxLen);
+            byte[] src = Units.System.AnsiCopy(this.ReadAnsiString().Data, 1, maxLen);
             byte[] dst = new byte[256];
-            Units.System.gk(ref dst, 0xff, src);
-            Units.System.fw(ref result.Data, dst);
+            Units.System.AnsiToShortString(ref dst, 0xff, src);
+            Units.System.CopyShortString(ref result.Data, dst);
             return result;
         }
 
@@ -399,13 +399,13 @@ namespace Elrevia.Delphi
 
         public Text WriteAnsiString([In] AnsiString S, int Width)
         {
-            WriteWideString(Units.System.gh(S.Data), Width);
+            WriteWideString(Units.System.AnsiToString(S.Data), Width);
             return this;
         }
 
         public Text WriteShortString([In] ShortString s, int Width)
         {
-            WriteWideString(Units.System.gf(s.Data), Width);
+            WriteWideString(Units.System.ShortStringToString(s.Data), Width);
             return this;
         }
 

@@ -538,7 +538,7 @@ namespace Elrevia.Vcl
 
 
 		[TMethod(36)]
-		public static Boolean PrimitivesOnly(b Self, System.Type AType)
+		public static Boolean PrimitivesOnly(TClass Self, System.Type AType)
 		{
 			Boolean Result = false;
 			uint I = 0;

@@ -10,7 +10,7 @@ namespace Elrevia.Delphi.Units
 	/// </summary>
 	public sealed class System
 	{
-		public static object ex;
+		private static object FExceptObject;
 		public static bool TraditionalClassNames;
 		public static int InOutRes;
 		public static Encoding AnsiEncoding = Encoding.Default;
@@ -29,8 +29,8 @@ namespace Elrevia.Delphi.Units
 
 		public static object ExceptObject
 		{
-			get { return ex; }
-			set { ex = value; }
+			get { return FExceptObject; }
+			set { FExceptObject = value; }
 		}
 
 		// Strings (indices a partir de 1, como no Delphi)
@@ -40,7 +40,7 @@ namespace Elrevia.Delphi.Units
 			return string.CompareOrdinal(S1 ?? "", S2 ?? "");
 		}
 
-		public static string Copy_(string S, int Index, int Count)
+		public static string Copy(string S, int Index, int Count)
 		{
 			int L = S == null ? 0 : S.Length;
 			if (Index < 1)
@@ -52,10 +52,10 @@ namespace Elrevia.Delphi.Units
 
 		public static string fz(string S, int Index, int Count)
 		{
-			return Copy_(S, Index, Count);
+			return Copy(S, Index, Count);
 		}
 
-		public static void gb(string Source, ref string S, int Index)
+		public static void Insert(string Source, ref string S, int Index)
 		{
 			S = S ?? "";
 			Index = Math.Max(1, Math.Min(Index, S.Length + 1));
@@ -69,12 +69,12 @@ namespace Elrevia.Delphi.Units
 			return S.IndexOf(SubStr, StringComparison.Ordinal) + 1;
 		}
 
-		public static string ge(char C)
+		public static string CharToString(char C)
 		{
 			return C.ToString();
 		}
 
-		public static string gi(char[] A)
+		public static string CharArrayToString(char[] A)
 		{
 			return A == null ? "" : new string(A);
 		}
@@ -111,11 +111,6 @@ namespace Elrevia.Delphi.Units
 			return checked((long)Math.Truncate(X));
 		}
 
-		public static long ez(double X)
-		{
-			return Trunc(X);
-		}
-
 		/// <summary>
 		/// Val do Delphi: o numero e, em Code, a posicao do primeiro caractere invalido (0 quando todo o texto e numero).
 		/// </summary>
@@ -125,17 +120,12 @@ namespace Elrevia.Delphi.Units
 			return (int)Result;
 		}
 
-		public static int fa(string S, ref int Code)
-		{
-			return Val(S, ref Code);
-		}
-
-		public static long fb(string S, ref int Code)
+		public static long ValInt64(string S, ref int Code)
 		{
 			return ValInt64(S, ref Code, long.MinValue, long.MaxValue);
 		}
 
-		public static ulong fc(string S, ref int Code)
+		public static ulong ValUInt64(string S, ref int Code)
 		{
 			return (ulong)ValInt64(S, ref Code, 0, long.MaxValue);
 		}
@@ -193,11 +183,6 @@ namespace Elrevia.Delphi.Units
 			return LoadResString(AType, Key);
 		}
 
-		public static string ey(Type AType, string Key)
-		{
-			return LoadResString(AType, Key);
-		}
-
 		public static void ConvertError(string Message)
 		{
 			throw new EConvertError(Message);
@@ -232,59 +217,59 @@ namespace Elrevia.Delphi.Units
 
 		// AnsiString (bytes sem prefixo de tamanho)
 
-		public static string gh(byte[] A)
+		public static string AnsiToString(byte[] A)
 		{
 			return A == null ? "" : AnsiEncoding.GetString(A);
 		}
 
-		public static byte[] gg(string S)
+		public static byte[] StringToAnsi(string S)
 		{
 			return AnsiEncoding.GetBytes(S ?? "");
 		}
 
-		public static byte[] gc(AnsiChar C)
+		public static byte[] AnsiCharToAnsi(AnsiChar C)
 		{
 			return new byte[] { (byte)C };
 		}
 
-		public static byte[] gd(char C)
+		public static byte[] CharToAnsi(char C)
 		{
-			return gg(C.ToString());
+			return StringToAnsi(C.ToString());
 		}
 
-		public static void ga(ref byte[] A, int At, AnsiChar C)
+		public static void SetAnsiChar(ref byte[] A, int At, AnsiChar C)
 		{
 			A = (byte[])A.Clone();
 			A[At - 1] = (byte)C;
 		}
 
-		public static int fn(byte[] A)
+		public static int AnsiLength(byte[] A)
 		{
 			return A == null ? 0 : A.Length;
 		}
 
-		public static byte[] fx(byte[] A, byte[] B)
+		public static byte[] AnsiConcat(byte[] A, byte[] B)
 		{
-			byte[] R = new byte[fn(A) + fn(B)];
+			byte[] R = new byte[AnsiLength(A) + AnsiLength(B)];
 			if (A != null)
 				A.CopyTo(R, 0);
 			if (B != null)
-				B.CopyTo(R, fn(A));
+				B.CopyTo(R, AnsiLength(A));
 			return R;
 		}
 
-		public static int ft(byte[] A, byte[] B)
+		public static int AnsiCompare(byte[] A, byte[] B)
 		{
-			int L = Math.Min(fn(A), fn(B));
+			int L = Math.Min(AnsiLength(A), AnsiLength(B));
 			for (int I = 0; I < L; I++)
 				if (A[I] != B[I])
 					return A[I] - B[I];
-			return fn(A) - fn(B);
+			return AnsiLength(A) - AnsiLength(B);
 		}
 
-		public static byte[] fy(byte[] A, int Index, int Count)
+		public static byte[] AnsiCopy(byte[] A, int Index, int Count)
 		{
-			int L = fn(A);
+			int L = AnsiLength(A);
 			if (Index < 1)
 				Index = 1;
 			if (Count <= 0 || Index > L)
@@ -296,26 +281,26 @@ namespace Elrevia.Delphi.Units
 
 		// ShortString (byte 0 com o tamanho, seguido dos caracteres)
 
-		public static void gk(ref byte[] Dest, int MaxLen, byte[] Source)
+		public static void AnsiToShortString(ref byte[] Dest, int MaxLen, byte[] Source)
 		{
-			int L = Math.Min(Math.Min(fn(Source), MaxLen), 255);
+			int L = Math.Min(Math.Min(AnsiLength(Source), MaxLen), 255);
 			Dest[0] = (byte)L;
 			Array.Copy(Source ?? new byte[0], 0, Dest, 1, L);
 		}
 
-		public static void fw(ref byte[] Dest, byte[] Source)
+		public static void CopyShortString(ref byte[] Dest, byte[] Source)
 		{
 			Array.Copy(Source, Dest, Math.Min(Source[0] + 1, Dest.Length));
 		}
 
-		public static string gf(byte[] A)
+		public static string ShortStringToString(byte[] A)
 		{
 			return (A == null || A.Length == 0) ? "" : AnsiEncoding.GetString(A, 1, Math.Min(A[0], A.Length - 1));
 		}
 
-		public static string gl(byte[] A, string AFormat, IFormatProvider AProvider)
+		public static string FormatShortString(byte[] A, string AFormat, IFormatProvider AProvider)
 		{
-			string Value = gf(A);
+			string Value = ShortStringToString(A);
 			return AFormat == null ? Value : string.Format(AProvider, AFormat, Value);
 		}
 	}

@@ -176,7 +176,7 @@ namespace Elrevia.Vcl.Units
 			}
 			else
 			{
-				result = Elrevia.Delphi.Units.System.Copy_(S, I, L - I + 1);
+				result = Elrevia.Delphi.Units.System.Copy(S, I, L - I + 1);
 			}
 			return result;
 		}
@@ -279,13 +279,13 @@ namespace Elrevia.Vcl.Units
 					BI.Append(SearchStr, 0, I - 1);
 					BI.Append(NewPattern);
 				}
-				SearchStr = Elrevia.Delphi.Units.System.Copy_(SearchStr, I + (OldPattern != null ? OldPattern.Length : 0), Int32.MaxValue);
+				SearchStr = Elrevia.Delphi.Units.System.Copy(SearchStr, I + (OldPattern != null ? OldPattern.Length : 0), Int32.MaxValue);
 				if ((Flags & Elrevia.Vcl.TReplaceFlags.rfReplaceAll) == 0) 
 				{
 					BI.Append(SearchStr);
 					break;
 				}
-				Srch = Elrevia.Delphi.Units.System.Copy_(Srch, I + (OldPatVal != null ? OldPatVal.Length : 0), Int32.MaxValue);
+				Srch = Elrevia.Delphi.Units.System.Copy(Srch, I + (OldPatVal != null ? OldPatVal.Length : 0), Int32.MaxValue);
 			}
 			result = BI.ToString();
 			return result;
