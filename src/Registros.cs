@@ -7,7 +7,7 @@ using Garvezo.WindowsCE;
 namespace UDados
 {
     [StructLayout(LayoutKind.Auto)]
-    public struct g
+    public struct TRegParametros
     {
         public string Servidor;
         public int Porta;
@@ -21,45 +21,45 @@ namespace UDados
         public string Sumario;
         public string AutoEnter;
 
-        static g()
+        static TRegParametros()
         {
             Elrevia.Delphi.TRuntimeHelpersHelper.RunClassConstructor(typeof(UDados.Units.UDados).TypeHandle);
         }
     }
 
     [StructLayout(LayoutKind.Auto)]
-    public struct h
+    public struct TRegProdutos
     {
         public string Codigo;
         public string Nome;
 
-        static h()
+        static TRegProdutos()
         {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(UDados.Units.UDados).TypeHandle);
         }
     }
 
     [StructLayout(LayoutKind.Auto)]
-    public struct i
+    public struct TRegContagem
     {
         public string Codigo;
         public int Quantidade;
         public string Data;
         public string Hora;
 
-        static i()
+        static TRegContagem()
         {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(UDados.Units.UDados).TypeHandle);
         }
     }
 
     [StructLayout(LayoutKind.Auto)]
-    public struct j
+    public struct TRegLicenca
     {
         public string Autorizacao;
         public string Registro;
 
-        static j()
+        static TRegLicenca()
         {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(UDados.Units.UDados).TypeHandle);
         }

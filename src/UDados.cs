@@ -54,10 +54,10 @@ namespace UDados.Units
 		public static bool GLocais;
 		public static bool GContagem;
 		
-		public static j mLicenca = default(j);
-		public static g mParametros = default(g);
-		public static h mProdutos = default(h);
-		public static i mContagem = default(i);
+		public static TRegLicenca mLicenca = default(TRegLicenca);
+		public static TRegParametros mParametros = default(TRegParametros);
+		public static TRegProdutos mProdutos = default(TRegProdutos);
+		public static TRegContagem mContagem = default(TRegContagem);
 		
 		
 		// Outros / Others

@@ -28,7 +28,7 @@ namespace UFerramentas.Units
         if (T > 0)
           { do
               {
-                R = IsFinite(R + (System.Pos(System.CharToString(pNumero[T - 1]), pBase) - 1) * P) ? (R + (System.Pos(System.CharToString(pNumero[T - 1]), pBase) - 1) * P) : throw new OverflowException();
+                R = IsFinite(R + (System.Pos(System.ge(pNumero[T - 1]), pBase) - 1) * P) ? (R + (System.Pos(System.ge(pNumero[T - 1]), pBase) - 1) * P) : throw new OverflowException();
                 T--;
                 P = System.Int(IsFinite(P * N + 0.005) ? (P * N + 0.005) : throw new OverflowException());
               }
@@ -86,8 +86,8 @@ namespace UFerramentas.Units
         N = pBase == null ? 0 : pBase.Length;
 
         while (w > 0)
-          { T = (int)(System.Trunc(System.Frac(IsFinite(w / N) ? (w / N) : throw new OverflowException()) * N + 0.005) + 1);
-            r = String.Concat(System.CharToString(pBase[T - 1]), r);
+          { T = (int)(System.ez(System.Frac(IsFinite(w / N) ? (w / N) : throw new OverflowException()) * N + 0.005) + 1);
+            r = String.Concat(System.ge(pBase[T - 1]), r);
             w = System.Int(IsFinite(w / N + 0.005) ? (w / N + 0.005) : throw new OverflowException());
           }
 
@@ -115,7 +115,7 @@ namespace UFerramentas.Units
         s = SysUtils.Trim(Source);
 
         if (Len > 0)
-          { if (System.fu(System.CharToString(Filler), "") != 0)
+          { if (System.fu(System.ge(Filler), "") != 0)
               s = String.Concat(System.StringOfChar(Filler, Len - (s == null ? 0 : s.Length)), s);
 
             if ((s == null ? 0 : s.Length) > Len)

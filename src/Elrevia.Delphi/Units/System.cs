@@ -69,7 +69,7 @@ namespace Elrevia.Delphi.Units
 			return S.IndexOf(SubStr, StringComparison.Ordinal) + 1;
 		}
 
-		public static string CharToString(char C)
+		public static string ge(char C)
 		{
 			return C.ToString();
 		}
@@ -109,6 +109,11 @@ namespace Elrevia.Delphi.Units
 		public static long Trunc(double X)
 		{
 			return checked((long)Math.Truncate(X));
+		}
+
+		public static long ez(double X)
+		{
+			return Trunc(X);
 		}
 
 		/// <summary>

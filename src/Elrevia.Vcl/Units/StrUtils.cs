@@ -64,7 +64,7 @@ namespace Elrevia.Vcl.Units
 			string _Result = "";
 			if (Elrevia.Delphi.Units.System.fu(AText, "") != 0)
 			{
-				_Result = Elrevia.Delphi.Units.System.CharToString(Elrevia.Delphi.Units.System.UpCase(AText[0]));
+				_Result = Elrevia.Delphi.Units.System.ge(Elrevia.Delphi.Units.System.UpCase(AText[0]));
 				_PrevCode = StrUtils.SoundexCode(AText[0]);
 				int _V802 = 2;
 				_i = (AText != null ? AText.Length : 0);
