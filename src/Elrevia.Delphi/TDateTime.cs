@@ -7,13 +7,13 @@ namespace Elrevia.Delphi
     using System.Runtime.InteropServices;
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public partial struct TDateTime : IFormattable, IComparable, IConvertible
+    public struct TDateTime : IFormattable, IComparable, IConvertible
     {
         static TDateTime()
         {
             TRuntimeHelpersHelper.RunClassConstructor(typeof(System).TypeHandle);
             TMinValue = new DateTime(100, 1, 1);
-            TMaxValue = new DateTime(0x270f, 12, 0x1f, 0x17, 0x3b, 0x3b, 0x3e7);
+            TMaxValue = new DateTime(9999, 12, 31, 23, 59, 59, 999);
         }
 
         private DateTime FValue;
@@ -26,7 +26,7 @@ namespace Elrevia.Delphi
 
         public TDateTime(int ADays)
         {
-            this.FValue = TDateTimeHelper.FromOADate((double)ADays);
+            this.FValue = TDateTimeHelper.FromOADate(ADays);
         }
 
         public TDateTime(int AYear, int AMonth, int ADay, int AHour, int AMinute, int ASecond, int AMilliSecond)
@@ -100,12 +100,9 @@ namespace Elrevia.Delphi
             return this.FValue.DayOfYear;
         }
 
-        public unsafe TDateTime Time()
+        public TDateTime Time()
         {
-            fixed (DateTime* timeRef = &this.FValue)
-            {
-                return EncodeTime((ushort)((uint)(*((DateTime*)timeRef)).Hour), (ushort)((uint)(*((DateTime*)timeRef)).Minute), (ushort)((uint)(*((DateTime*)timeRef)).Second), (ushort)((uint)(*((DateTime*)timeRef)).Millisecond));
-            }
+            return EncodeTime((ushort)this.FValue.Hour, (ushort)this.FValue.Minute, (ushort)this.FValue.Second, (ushort)this.FValue.Millisecond);
         }
 
         public TDateTime Date()
@@ -150,14 +147,14 @@ namespace Elrevia.Delphi
 
         public static void DecodeDate(TDateTime AValue, out ushort AYear, out ushort AMonth, out ushort ADay)
         {
-            ushort num;
-            DecodeDate(AValue, out AYear, out AMonth, out ADay, out num);
+            ushort ADOW;
+            DecodeDate(AValue, out AYear, out AMonth, out ADay, out ADOW);
         }
 
         public static bool DecodeDate(TDateTime AValue, out ushort AYear, out ushort AMonth, out ushort ADay, out ushort ADOW)
         {
             AYear = (ushort)AValue.Year();
-            if ((AYear < 100) || (AYear > 0x270f))
+            if ((AYear < 100) || (AYear > 9999))
             {
                 AYear = 0;
                 AMonth = 0;
@@ -222,14 +219,14 @@ namespace Elrevia.Delphi
 
         public static bool TryEncodeTime(ushort AHour, ushort AMinute, ushort ASecond, ushort AMilliSecond, out TDateTime ATime)
         {
-            return TryEncodeDateTime(0x76b, 12, 30, AHour, AMinute, ASecond, AMilliSecond, out ATime);
+            return TryEncodeDateTime(1899, 12, 30, AHour, AMinute, ASecond, AMilliSecond, out ATime);
         }
 
         public static bool TryEncodeDateTime(ushort AYear, ushort AMonth, ushort ADay, ushort AHour, ushort AMinute, ushort ASecond, ushort AMilliSecond, out TDateTime AValue)
         {
-            if ((((AYear >= 100) && (AYear <= 0x270f)) && (((AMonth >= 1) && (AMonth <= 12)) && ((ADay >= 1) && (ADay <= DaysInMonth(AYear, AMonth))))) && ((((AHour <= 0x17) && (AMinute <= 0x3b)) && (ASecond <= 0x3b)) && (AMilliSecond <= 0x3e7)))
+            if ((((AYear >= 100) && (AYear <= 9999)) && (((AMonth >= 1) && (AMonth <= 12)) && ((ADay >= 1) && (ADay <= DaysInMonth(AYear, AMonth))))) && ((((AHour <= 23) && (AMinute <= 59)) && (ASecond <= 59)) && (AMilliSecond <= 999)))
             {
-                AValue.FValue = new DateTime((int)AYear, (int)AMonth, (int)ADay, (int)AHour, (int)AMinute, (int)ASecond, AMilliSecond);
+                AValue.FValue = new DateTime(AYear, AMonth, ADay, AHour, AMinute, ASecond, AMilliSecond);
                 return true;
             }
             AValue = default(TDateTime);
@@ -238,40 +235,40 @@ namespace Elrevia.Delphi
 
         public TDateTime ReplaceDate(ushort AYear, ushort AMonth, ushort ADay)
         {
-            ushort num;
-            ushort num2;
-            ushort num3;
-            ushort num4;
-            DecodeTime(this, out num, out num2, out num3, out num4);
-            return EncodeDateTime(AYear, AMonth, ADay, num, num2, num3, num4);
+            ushort AHour;
+            ushort AMinute;
+            ushort ASecond;
+            ushort AMilliSecond;
+            DecodeTime(this, out AHour, out AMinute, out ASecond, out AMilliSecond);
+            return EncodeDateTime(AYear, AMonth, ADay, AHour, AMinute, ASecond, AMilliSecond);
         }
 
         public TDateTime ReplaceDate(TDateTime ADate)
         {
-            ushort num;
-            ushort num2;
-            ushort num3;
-            DecodeDate(ADate, out num, out num2, out num3);
-            return this.ReplaceDate(num, num2, num3);
+            ushort AYear;
+            ushort AMonth;
+            ushort ADay;
+            DecodeDate(ADate, out AYear, out AMonth, out ADay);
+            return this.ReplaceDate(AYear, AMonth, ADay);
         }
 
         public TDateTime ReplaceTime(ushort AHour, ushort AMinute, ushort ASecond, ushort AMilliSecond)
         {
-            ushort num;
-            ushort num2;
-            ushort num3;
-            DecodeDate(this, out num, out num2, out num3);
-            return EncodeDateTime(num, num2, num3, AHour, AMinute, ASecond, AMilliSecond);
+            ushort AYear;
+            ushort AMonth;
+            ushort ADay;
+            DecodeDate(this, out AYear, out AMonth, out ADay);
+            return EncodeDateTime(AYear, AMonth, ADay, AHour, AMinute, ASecond, AMilliSecond);
         }
 
         public TDateTime ReplaceTime(TDateTime ATime)
         {
-            ushort num;
-            ushort num2;
-            ushort num3;
-            ushort num4;
-            DecodeTime(ATime, out num, out num2, out num3, out num4);
-            return this.ReplaceTime(num, num2, num3, num4);
+            ushort AHour;
+            ushort AMinute;
+            ushort ASecond;
+            ushort AMilliSecond;
+            DecodeTime(ATime, out AHour, out AMinute, out ASecond, out AMilliSecond);
+            return this.ReplaceTime(AHour, AMinute, ASecond, AMilliSecond);
         }
 
         public TDateTime AddMonth([DefaultParameterValue(1)] int AMonths)
@@ -489,12 +486,12 @@ namespace Elrevia.Delphi
 
         public static implicit operator TDateTime(long AValue)
         {
-            return FromOADate((double)AValue);
+            return FromOADate(AValue);
         }
 
         public static implicit operator TDateTime(int AValue)
         {
-            return FromOADate((double)AValue);
+            return FromOADate(AValue);
         }
         
         public string ToString(string AFormat, IFormatProvider AProvider)
