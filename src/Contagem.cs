@@ -237,9 +237,7 @@ namespace UContagem
             }
             if (!string.IsNullOrEmpty(UDados.Units.UDados.mParametros.Servidor))
             {
-                int iP = UDados.Units.UDados.mParametros.Porta;
-                string servidor = System.Convert.ToString(iP);
-                this.txMensagem.Text = "InvPPC@" + UDados.Units.UDados.mParametros.Servidor + ":" + servidor;
+                this.txMensagem.Text = "InvPPC@" + UDados.Units.UDados.mParametros.Servidor + ":" + System.Convert.ToString(UDados.Units.UDados.mParametros.Porta);
             }
             else
             {
@@ -302,16 +300,12 @@ namespace UContagem
                             if (UDados.Units.UDados.RContagem != null)
                             {
                                 UDados.Units.UDados.RContagem["Codigo"] = UContagem.Units.UContagem.Codigo;
-                                int qt = UContagem.Units.UContagem.Quantidade;
-                                string quantidade = System.Convert.ToString(qt);
-                                UDados.Units.UDados.RContagem["Quantidade"] = quantidade;
-                                TDateTime dt = TDateTime.TheDate();
+                                UDados.Units.UDados.RContagem["Quantidade"] = System.Convert.ToString(UContagem.Units.UContagem.Quantidade);
                                 string data = null;
-                                SysUtils.DateTimeToString(ref data, "yyyy-mm-dd", dt);
+                                SysUtils.DateTimeToString(ref data, "yyyy-mm-dd", TDateTime.TheDate());
                                 UDados.Units.UDados.RContagem["Data"] = data;
-                                TDateTime tm = TDateTime.TheTime();
                                 string hora = null;
-                                SysUtils.DateTimeToString(ref hora, "hh:nn:ss", tm);
+                                SysUtils.DateTimeToString(ref hora, "hh:nn:ss", TDateTime.TheTime());
                                 UDados.Units.UDados.RContagem["Hora"] = hora;
                                 UDados.Units.UDados.TContagem.Rows.Add(UDados.Units.UDados.RContagem);
                             }
@@ -325,16 +319,12 @@ namespace UContagem
                                 {
                                     UContagem.Units.UContagem.Quantidade = UContagem.Units.UContagem.Quantidade + UContagem.Units.UContagem.Estoque;
                                 }
-                                int qt = UContagem.Units.UContagem.Quantidade;
-                                string quantidade = System.Convert.ToString(qt);
-                                UDados.Units.UDados.RContagem["Quantidade"] = quantidade;
-                                TDateTime dt = TDateTime.TheDate();
+                                UDados.Units.UDados.RContagem["Quantidade"] = System.Convert.ToString(UContagem.Units.UContagem.Quantidade);
                                 string data = null;
-                                SysUtils.DateTimeToString(ref data, "yyyy-mm-dd", dt);
+                                SysUtils.DateTimeToString(ref data, "yyyy-mm-dd", TDateTime.TheDate());
                                 UDados.Units.UDados.RContagem["Data"] = data;
-                                TDateTime tm = TDateTime.TheTime();
                                 string hora = null;
-                                SysUtils.DateTimeToString(ref hora, "hh:nn:ss", tm);
+                                SysUtils.DateTimeToString(ref hora, "hh:nn:ss", TDateTime.TheTime());
                                 UDados.Units.UDados.RContagem["Hora"] = hora;
                             }
                         }
@@ -540,9 +530,7 @@ namespace UContagem
                                 else if (UDados.Units.UDados.mParametros.Contagem == "2")
                                 {
                                     UContagem.Units.UContagem.Quantidade = UContagem.Units.UContagem.Estoque + 1;
-                                    int qt = UContagem.Units.UContagem.Quantidade;
-                                    string quantidade = System.Convert.ToString(qt);
-                                    this.edQuantidade.Text = quantidade;
+                                    this.edQuantidade.Text = System.Convert.ToString(UContagem.Units.UContagem.Quantidade);
                                 }
                                 else
                                 {
@@ -558,9 +546,7 @@ namespace UContagem
                         {
                             if (UContagem.Units.UContagem.OkContagem)
                             {
-                                int qt = UContagem.Units.UContagem.Estoque;
-                                string quantidade = System.Convert.ToString(qt);
-                                this.edQuantidade.Text = quantidade;
+                                this.edQuantidade.Text = System.Convert.ToString(UContagem.Units.UContagem.Estoque);
                             }
                             else
                             {
@@ -606,7 +592,7 @@ namespace UContagem
             try
             {
                 UNet.Units.UNet.remoteIPAddress = System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
-                UNet.Units.UNet.iPorta = (ushort)(System.Convert.ToUInt16(UDados.Units.UDados.mParametros.Porta));
+                UNet.Units.UNet.iPorta = System.Convert.ToUInt16(UDados.Units.UDados.mParametros.Porta);
                 UNet.Units.UNet.iBuffer = (ushort)UDados.Units.UDados.mParametros.Buffer;
                 UNet.Units.UNet.iTimeout = (uint)UDados.Units.UDados.mParametros.Timeout;
             }

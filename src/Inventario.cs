@@ -256,7 +256,7 @@ namespace UInventario
 						do
 						{
 							UDados.Units.UDados.RLocais = UDados.Units.UDados.TLocais.Rows[i];
-							if ((object)UDados.Units.UDados.RLocais != null)
+							if (UDados.Units.UDados.RLocais != null)
 							{
 								ApagaLocal(UDados.Units.UDados.RLocais[@"Id"].ToString());
 							}
@@ -379,7 +379,7 @@ namespace UInventario
 		{
 			if (Disposing)
 			{
-				if ((object)Components != null)
+				if (Components != null)
 				{
 					Components.Dispose();
 				}
@@ -402,10 +402,10 @@ namespace UInventario
 			if (Elrevia.Delphi.Units.System.fu(UDados.Units.UDados.LocalEU, @"") != 0)
 			{
 				UDados.Units.UDados.RLocais = UDados.Units.UDados.TLocais.Rows.Find(UDados.Units.UDados.LocalEU);
-				if ((object)UDados.Units.UDados.RLocais == null)
+				if (UDados.Units.UDados.RLocais == null)
 				{
 					UDados.Units.UDados.RLocais = UDados.Units.UDados.TLocais.NewRow();
-					if ((object)UDados.Units.UDados.RLocais != null)
+					if (UDados.Units.UDados.RLocais != null)
 					{
 						UDados.Units.UDados.RLocais[@"Id"] = UDados.Units.UDados.LocalEU;
 						UDados.Units.UDados.TLocais.Rows.Add(UDados.Units.UDados.RLocais);
@@ -425,7 +425,7 @@ namespace UInventario
 				Elrevia.Vcl.Units.SysUtils.DeleteFile(UDados.Units.UDados.FContagem);
 			}
 			UDados.Units.UDados.RLocais = UDados.Units.UDados.TLocais.Rows.Find(Local);
-			if ((object)UDados.Units.UDados.RLocais != null)
+			if (UDados.Units.UDados.RLocais != null)
 			{
 				UDados.Units.UDados.TLocais.Rows.Remove(UDados.Units.UDados.RLocais);
 				UDados.Units.UDados.GLocais = true;

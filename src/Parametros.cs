@@ -307,7 +307,7 @@ namespace UParametros
 			EhACResp = !(EhNum || EhLetra || EhCarEsp);
 
 			if ((sender == edtServidor) && (EhACResp == false)) {
-				e.Handled = !(EhNum || e.KeyChar == System.Convert.ToChar(46));
+				e.Handled = !(EhNum || e.KeyChar == '.');
 			}
 			if ((sender == edtPorta) && (EhACResp == false)) {
 				e.Handled = EhNum == false;

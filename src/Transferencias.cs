@@ -95,8 +95,7 @@ public class Transferencias : Form
 		this.Label1.Visible = !UDados.Units.UDados.RegistroOk;
 		if (!string.IsNullOrEmpty(UDados.Units.UDados.mParametros.Servidor))
 		{
-			int porta = UDados.Units.UDados.mParametros.Porta;
-			this.txMensagem.Text = "InvPPC@" + UDados.Units.UDados.mParametros.Servidor + ":" + Convert.ToString(porta);
+			this.txMensagem.Text = "InvPPC@" + UDados.Units.UDados.mParametros.Servidor + ":" + Convert.ToString(UDados.Units.UDados.mParametros.Porta);
 		}
 		else
 		{
