@@ -31,7 +31,7 @@ namespace Elrevia.Vcl.Units
 		{
 			int _Result;
 			StringBuilder _Buffer = new StringBuilder(256);
-			_Result = (int)Elrevia.VclCF.Units.Windows.FormatMessage((uint)0x3200, IntPtr.Zero, (uint)ErrorCode, (uint)0, _Buffer, (uint)0x100, IntPtr.Zero);
+			_Result = (int)Elrevia.VclCF.Units.Windows.FormatMessage(0x3200, IntPtr.Zero, (uint)ErrorCode, 0, _Buffer, 0x100, IntPtr.Zero);
 			while (_Result > 0)
 			{
 				char _c = _Buffer[_Result - 1];
@@ -40,9 +40,7 @@ namespace Elrevia.Vcl.Units
 				_Result--;
 			}
 			_Buffer.Length = _Result;
-			string _t;
-			_t = _Buffer.ToString();
-			return _t;
+			return _Buffer.ToString();
 		}
 
 		public static void Initialize()

@@ -18,14 +18,14 @@ namespace Elrevia.Vcl.Units
 			AnsiResemblesProc = new TCompareTextProc(SoundexProc);
 			CSoundexTable = new sbyte[]
 				{
-					(sbyte)0, (sbyte)1, (sbyte)2, (sbyte)3, (sbyte)0, (sbyte)1, (sbyte)2, (sbyte)-1, 
-					(sbyte)0, (sbyte)2, (sbyte)2, (sbyte)4, (sbyte)5, (sbyte)5, (sbyte)0, (sbyte)1, 
-					(sbyte)2, (sbyte)6, (sbyte)2, (sbyte)3, (sbyte)0, (sbyte)1, (sbyte)-1, (sbyte)2, 
-					(sbyte)0, (sbyte)2, (sbyte)0, (sbyte)0, (sbyte)0, (sbyte)0, (sbyte)0, (sbyte)0, 
-					(sbyte)0, (sbyte)1, (sbyte)2, (sbyte)3, (sbyte)0, (sbyte)1, (sbyte)2, (sbyte)-1, 
-					(sbyte)0, (sbyte)2, (sbyte)2, (sbyte)4, (sbyte)5, (sbyte)5, (sbyte)0, (sbyte)1, 
-					(sbyte)2, (sbyte)6, (sbyte)2, (sbyte)3, (sbyte)0, (sbyte)1, (sbyte)-1, (sbyte)2, 
-					(sbyte)0, (sbyte)2
+					0, 1, 2, 3, 0, 1, 2, -1, 
+					0, 2, 2, 4, 5, 5, 0, 1, 
+					2, 6, 2, 3, 0, 1, -1, 2, 
+					0, 2, 0, 0, 0, 0, 0, 0, 
+					0, 1, 2, 3, 0, 1, 2, -1, 
+					0, 2, 2, 4, 5, 5, 0, 1, 
+					2, 6, 2, 3, 0, 1, -1, 2, 
+					0, 2
 				};
 			TRuntimeHelpersHelper.RunClassConstructor(typeof(Elrevia.Delphi.Units.System).TypeHandle);
 			TRuntimeHelpersHelper.RunClassConstructor(typeof(SysUtils).TypeHandle);
@@ -53,7 +53,7 @@ namespace Elrevia.Vcl.Units
 			int _Result = 0;
 			if (AChar >= 65 && AChar <= 122)
 			{
-				_Result = (int)CSoundexTable[AChar - 65];
+				_Result = CSoundexTable[AChar - 65];
 			}
 			return _Result;
 		}
@@ -66,9 +66,8 @@ namespace Elrevia.Vcl.Units
 			{
 				_Result = Elrevia.Delphi.Units.System.ge(Elrevia.Delphi.Units.System.UpCase(AText[0]));
 				_PrevCode = StrUtils.SoundexCode(AText[0]);
-				int _V802 = 2;
 				_i = (AText != null ? AText.Length : 0);
-				_j = _V802;
+				_j = 2;
 				if (_i >= _j)
 				{
 					_i++;

@@ -599,7 +599,7 @@ namespace Elrevia.Vcl.Units
 						case 't':
 							if (I < L)
 							{
-								if (Format[I + 1 - 1] == 't' || Format[I + 1 - 1] == 'T')
+								if (Format[I] == 't' || Format[I] == 'T')
 								{
 									SB.Append(Clr.LongTimePattern);
 									I = I + 2;
@@ -799,7 +799,7 @@ namespace Elrevia.Vcl.Units
 							}
 							break;
 						case 't':
-							if (I < L && Format[I + 1 - 1] == 't')
+							if (I < L && Format[I] == 't')
 							{
 								SB.Append("ampm");
 								I = I + 2;
@@ -810,7 +810,7 @@ namespace Elrevia.Vcl.Units
 							}
 							break;
 						case 'y':
-							if (I >= L || Format[I + 1 - 1] == 'y')
+							if (I >= L || Format[I] == 'y')
 							{
 								while (I <= L)
 								{
@@ -830,7 +830,7 @@ namespace Elrevia.Vcl.Units
 						case '\\':
 							if (I < L)
 							{
-								SB.Append(SysUtils.QuotedStr(Char.ToString(Format[I + 1 - 1]), '\''));
+								SB.Append(SysUtils.QuotedStr(Char.ToString(Format[I]), '\''));
 								I = I + 2;
 							}
 							else
@@ -864,7 +864,7 @@ namespace Elrevia.Vcl.Units
 			Array.Copy(ShortMonthNames, tempArray, 12);
 			string[] tempArray2 = new string[13];
 			Array.Copy(LongMonthNames, tempArray2, 12);
-			var Provider = (System.Globalization.DateTimeFormatInfo)(System.Globalization.DateTimeFormatInfo)TThreadHelper.CurrentCulture().DateTimeFormat.Clone();
+			var Provider = (System.Globalization.DateTimeFormatInfo)TThreadHelper.CurrentCulture().DateTimeFormat.Clone();
 			Provider.DateSeparator = DateSeparator;
 			Provider.ShortDatePattern = ConvertDelphiDateTimeFormat(ShortDateFormat);
 			Provider.LongDatePattern = ConvertDelphiDateTimeFormat(LongDateFormat);
@@ -942,15 +942,15 @@ namespace Elrevia.Vcl.Units
 			I = 0;
 			do
 			{
-				ShortMonthNames[I + 1 - 1] = DF.AbbreviatedMonthNames[I];
-				LongMonthNames[I + 1 - 1] = DF.MonthNames[I];
+				ShortMonthNames[I] = DF.AbbreviatedMonthNames[I];
+				LongMonthNames[I] = DF.MonthNames[I];
 				I = I + 1;
 			} while (I != 12);
 			I = 0;
 			do
 			{
-				ShortDayNames[I + 1 - 1] = DF.AbbreviatedDayNames[I];
-				LongDayNames[I + 1 - 1] = DF.DayNames[I];
+				ShortDayNames[I] = DF.AbbreviatedDayNames[I];
+				LongDayNames[I] = DF.DayNames[I];
 				I = I + 1;
 			} while (I != 7);
 			ListSeparator = TThreadHelper.CurrentCulture().TextInfo.ListSeparator;
@@ -959,8 +959,7 @@ namespace Elrevia.Vcl.Units
 		
 		public static bool DeleteFile([In] string FileName)
 		{
-			bool result = false;
-			result = true;
+			bool result = true;
 			try
 			{
 				System.IO.File.Delete(FileName);
@@ -979,8 +978,7 @@ namespace Elrevia.Vcl.Units
 		
 		public static bool RenameFile([In] string OldName, [In] string NewName)
 		{
-			bool result = false;
-			result = File.Exists(OldName);
+			bool result = File.Exists(OldName);
 			if (result)
 			{
 				try

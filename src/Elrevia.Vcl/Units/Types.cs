@@ -10,12 +10,10 @@ namespace Elrevia.Vcl.Units
 		public static TRect EmptyRect;
 		static Types()
 		{
-			TRect _t;
-			_t.Left = 0;
-			_t.Right = 0;
-			_t.Top = 0;
-			_t.Bottom = 0;
-			EmptyRect = _t;
+			EmptyRect.Left = 0;
+			EmptyRect.Right = 0;
+			EmptyRect.Top = 0;
+			EmptyRect.Bottom = 0;
 			TRuntimeHelpersHelper.RunClassConstructor(typeof(Elrevia.Delphi.Units.System).TypeHandle);
 			Initialize();
 		}

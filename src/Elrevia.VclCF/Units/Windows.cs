@@ -37,7 +37,7 @@ namespace Elrevia.VclCF.Units
 			IntPtr _ptr = TMarshalHelper.AllocHGlobal(lpVersionInformation.dwOSVersionInfoSize);
 			try
 			{
-				TMarshalHelper.StructureToPtr((object)lpVersionInformation, _ptr, false);
+				TMarshalHelper.StructureToPtr(lpVersionInformation, _ptr, false);
 				_Result = _GetVersionEx(_ptr);
 				lpVersionInformation = (_OSVERSIONINFO)TMarshalHelper.PtrToStructure(_ptr, typeof(_OSVERSIONINFO));
 			}
