@@ -36,7 +36,7 @@ namespace Elrevia.Vcl
 				I = 0;
 				while (I < ((Fields != null) ? Fields.Length : 0))
 				{
-					FI = Fields[(int)(I)];
+					FI = Fields[I];
 					T = FI.FieldType;
 					if (T.IsPrimitive)
 					{
@@ -120,7 +120,7 @@ namespace Elrevia.Vcl
 				I = 0;
 				while (I < ((Fields != null) ? Fields.Length : 0))
 				{
-					FI = Fields[(int)(I)];
+					FI = Fields[I];
 					T = FI.FieldType;
 					if (T.IsPrimitive)
 					{
@@ -177,7 +177,7 @@ namespace Elrevia.Vcl
 			I = 0;
 			while (I < ((Fields != null) ? Fields.Length : 0))
 			{
-				FI = Fields[(int)(I)];
+				FI = Fields[I];
 				T = FI.FieldType;
 				if (T.IsPrimitive)
 				{
@@ -352,14 +352,14 @@ namespace Elrevia.Vcl
 					Result = Marshal.ReadInt32(ABuffer, Offset);
 					break;
 				case TypeCode.Char:
-					Data = (new byte[(int)(sizeof(char))]);
+					Data = (new byte[sizeof(char)]);
 					Marshal.Copy(new IntPtr(ABuffer.ToInt32() + Offset), Data, 0, (Data != null) ? Data.Length : 0);
 					Result = BitConverter.ToChar(Data, 0);
 					break;
 				case TypeCode.Object:
 					if (AType.Equals(typeof(IntPtr)))
 					{
-						Data = (new byte[(int)(sizeof(IntPtr))]);
+						Data = (new byte[sizeof(IntPtr)]);
 						Marshal.Copy(new IntPtr(ABuffer.ToInt32() + Offset), Data, 0, (Data != null) ? Data.Length : 0);
 						Result = new IntPtr(BitConverter.ToInt32(Data, 0));
 					}
@@ -547,7 +547,7 @@ namespace Elrevia.Vcl
 			I = 0;
 			while (I < ((FieldsArray != null) ? FieldsArray.Length : 0))
 			{
-				FI = FieldsArray[(int)(I)];
+				FI = FieldsArray[I];
 				if (!(FI.FieldType.IsPrimitive))
 				{
 					return Result;
@@ -657,17 +657,15 @@ namespace Elrevia.Vcl
 			uint I = 0;
 			Type T = null;
 			FieldInfo FI = null;
-			Type Self = AType;
-			FieldInfo[] Fields = Self.GetFields();
-			FieldInfo[] SelfFields = Fields;
-			if (Self.IsAutoLayout)
+			FieldInfo[] Fields = AType.GetFields();
+			if (AType.IsAutoLayout)
 			{
 				throw new ArgumentException(CFUtils.SInvalidLayout, AType.ToString());
 			}
 			I = 0;
-			while (I < ((SelfFields != null) ? SelfFields.Length : 0))
+			while (I < ((Fields != null) ? Fields.Length : 0))
 			{
-				FI = SelfFields[(int)(I)];
+				FI = Fields[I];
 				T = FI.FieldType;
 				if (T.IsPrimitive)
 				{
