@@ -501,7 +501,7 @@ namespace Elrevia.Delphi
 
         public int CompareTo(object AValue)
         {
-            int num;
+            int Value;
             if (AValue is TDateTime)
             {
                 return this.FValue.CompareTo(((TDateTime)AValue).FValue);
@@ -514,19 +514,19 @@ namespace Elrevia.Delphi
             {
                 try
                 {
-                    num = this.FValue.CompareTo(Convert.ToDateTime(AValue));
+                    Value = this.FValue.CompareTo(Convert.ToDateTime(AValue));
                 }
                 catch (Exception)
                 {
-                    num = this.FValue.CompareTo(TDateTimeHelper.FromOADate(Convert.ToDouble(AValue)));
+                    Value = this.FValue.CompareTo(TDateTimeHelper.FromOADate(Convert.ToDouble(AValue)));
                 }
             }
             catch (Exception)
             {
                 System.ConvertError(System.LoadResString(typeof(System), "Elrevia.Delphi.System:SObjectToDateError"));
-                num = 0;
+                Value = 0;
             }
-            return num;
+            return Value;
         }
 
         public TypeCode GetTypeCode()
@@ -536,22 +536,22 @@ namespace Elrevia.Delphi
 
         public short ToInt16(IFormatProvider AProvider)
         {
-            long num = System.Trunc(this.ToOADate());
-            if ((((ulong)num) + 0x8000L) > 0xffffL)
+            long Value = System.Trunc(this.ToOADate());
+            if ((((ulong)Value) + 0x8000L) > 0xffffL)
             {
                 throw new OverflowException();
             }
-            return (short)num;
+            return (short)Value;
         }
 
         public int ToInt32(IFormatProvider AProvider)
         {
-            long num = System.Trunc(this.ToOADate());
-            if ((((ulong)num) + 0x80000000L) > 0xffffffffL)
+            long Value = System.Trunc(this.ToOADate());
+            if ((((ulong)Value) + 0x80000000L) > 0xffffffffL)
             {
                 throw new OverflowException();
             }
-            return (int)num;
+            return (int)Value;
         }
 
         public float ToSingle(IFormatProvider AProvider)
@@ -581,42 +581,42 @@ namespace Elrevia.Delphi
 
         public sbyte ToSByte(IFormatProvider AProvider)
         {
-            long num = System.Trunc(this.ToOADate());
-            if ((((ulong)num) + 0x80L) > 0xffL)
+            long Value = System.Trunc(this.ToOADate());
+            if ((((ulong)Value) + 0x80L) > 0xffL)
             {
                 throw new OverflowException();
             }
-            return (sbyte)num;
+            return (sbyte)Value;
         }
 
         public byte ToByte(IFormatProvider AProvider)
         {
-            long num = System.Trunc(this.ToOADate());
-            if (((ulong)num) > 0xffL)
+            long Value = System.Trunc(this.ToOADate());
+            if (((ulong)Value) > 0xffL)
             {
                 throw new OverflowException();
             }
-            return (byte)num;
+            return (byte)Value;
         }
 
         public ushort ToUInt16(IFormatProvider AProvider)
         {
-            long num = System.Trunc(this.ToOADate());
-            if (((ulong)num) > 0xffffL)
+            long Value = System.Trunc(this.ToOADate());
+            if (((ulong)Value) > 0xffffL)
             {
                 throw new OverflowException();
             }
-            return (ushort)num;
+            return (ushort)Value;
         }
 
         public uint ToUInt32(IFormatProvider AProvider)
         {
-            long num = System.Trunc(this.ToOADate());
-            if (((ulong)num) > 0xffffffffL)
+            long Value = System.Trunc(this.ToOADate());
+            if (((ulong)Value) > 0xffffffffL)
             {
                 throw new OverflowException();
             }
-            return (uint)num;
+            return (uint)Value;
         }
 
         public long ToInt64(IFormatProvider AProvider)

@@ -43,10 +43,10 @@ namespace Elrevia.Delphi
                 long milliseconds = checked(ticks - 599264352000000000L) / 10000L;
                 if (milliseconds < 0L)
                 {
-                    long num = milliseconds % 86400000L;
-                    if (num != 0L)
+                    long TimeOfDay = milliseconds % 86400000L;
+                    if (TimeOfDay != 0L)
                     {
-                        milliseconds -= (86400000L + num) * 2L;
+                        milliseconds -= (86400000L + TimeOfDay) * 2L;
                     }
                 }
                 return checked((double)milliseconds / 8.64E+07);

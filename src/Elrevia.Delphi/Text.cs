@@ -126,26 +126,26 @@ namespace Elrevia.Delphi
         public int ReadInteger()
         {
             int result;
-            int num;
+            int Ch;
             if (this.SeekEof())
             {
-                num = this.Reader.Read();
+                Ch = this.Reader.Read();
             }
             else
             {
-                num = this.Reader.Peek();
+                Ch = this.Reader.Peek();
                 this.Reader.Read();
             }
-            if (((ushort)num != 26) && (num != -1))
+            if (((ushort)Ch != 26) && (Ch != -1))
             {
                 StringBuilder builder = new StringBuilder(0x20);
-                builder.Append((char)num);
-                int num2 = 1;
+                builder.Append((char)Ch);
+                int Count = 1;
                 while (this.Reader.Peek() > 0x20)
                 {
                     builder.Append((char)this.Reader.Read());
-                    num2++;
-                    if (num2 > 0x20)
+                    Count++;
+                    if (Count > 0x20)
                     {
                         break;
                     }
@@ -165,26 +165,26 @@ namespace Elrevia.Delphi
         public long ReadInt64()
         {
             long result;
-            int num;
+            int Ch;
             if (this.SeekEof())
             {
-                num = this.Reader.Read();
+                Ch = this.Reader.Read();
             }
             else
             {
-                num = this.Reader.Peek();
+                Ch = this.Reader.Peek();
                 this.Reader.Read();
             }
-            if (((ushort)num != 26) && (num != -1))
+            if (((ushort)Ch != 26) && (Ch != -1))
             {
                 StringBuilder builder = new StringBuilder(0x20);
-                builder.Append((char)num);
-                int num2 = 1;
+                builder.Append((char)Ch);
+                int Count = 1;
                 while (this.Reader.Peek() > 0x20)
                 {
                     builder.Append((char)this.Reader.Read());
-                    num2++;
-                    if (num2 > 0x20)
+                    Count++;
+                    if (Count > 0x20)
                     {
                         break;
                     }
@@ -204,26 +204,26 @@ namespace Elrevia.Delphi
         public ulong ReadUInt64()
         {
             ulong result;
-            int num;
+            int Ch;
             if (this.SeekEof())
             {
-                num = this.Reader.Read();
+                Ch = this.Reader.Read();
             }
             else
             {
-                num = this.Reader.Peek();
+                Ch = this.Reader.Peek();
                 this.Reader.Read();
             }
-            if (((ushort)num != 26) && (num != -1))
+            if (((ushort)Ch != 26) && (Ch != -1))
             {
                 StringBuilder builder = new StringBuilder(0x20);
-                builder.Append((char)num);
-                int num2 = 1;
+                builder.Append((char)Ch);
+                int Count = 1;
                 while (this.Reader.Peek() > 0x20)
                 {
                     builder.Append((char)this.Reader.Read());
-                    num2++;
-                    if (num2 > 0x20)
+                    Count++;
+                    if (Count > 0x20)
                     {
                         break;
                     }
@@ -253,16 +253,16 @@ namespace Elrevia.Delphi
             if (Mode == 55217)
             {
                 var sb = new StringBuilder(256);
-                int num = Reader.Peek();
-                while (((num != 10) && (num != 13)))
+                int Ch = Reader.Peek();
+                while (((Ch != 10) && (Ch != 13)))
                 {
-                    num = Reader.Read();
-                    if (num == -1)
+                    Ch = Reader.Read();
+                    if (Ch == -1)
                     {
                         break;
                     }
-                    sb.Append((char)num);
-                    num = Reader.Peek();
+                    sb.Append((char)Ch);
+                    Ch = Reader.Peek();
                 }
                 result = sb.ToString();
             }
@@ -288,26 +288,26 @@ namespace Elrevia.Delphi
         public double ReadFloat()
         {
             double result;
-            int num;
+            int Ch;
             if (this.SeekEof())
             {
-                num = this.Reader.Read();
+                Ch = this.Reader.Read();
             }
             else
             {
-                num = this.Reader.Peek();
+                Ch = this.Reader.Peek();
                 this.Reader.Read();
             }
-            if (((ushort)num != 26) && (num != -1))
+            if (((ushort)Ch != 26) && (Ch != -1))
             {
                 StringBuilder builder = new StringBuilder(0x40);
-                builder.Append((char)num);
-                int num2 = 1;
+                builder.Append((char)Ch);
+                int Count = 1;
                 while (this.Reader.Peek() > 0x20)
                 {
                     builder.Append((char)this.Reader.Read());
-                    num2++;
-                    if (num2 > 0x40)
+                    Count++;
+                    if (Count > 0x40)
                     {
                         break;
                     }
