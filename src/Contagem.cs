@@ -365,13 +365,13 @@ namespace UContagem
 
         private void Button2_Click(System.Object sender, EventArgs e)
         {
-            string unidade, ContagemLegenda;
+            string Legenda, ContagemLegenda;
             if (UDados.Units.UDados.mParametros.Sumario == "S")
             {
-                unidade = UDados.Units.UDados.mParametros.Legenda;
-                if (!string.IsNullOrEmpty(unidade))
+                Legenda = UDados.Units.UDados.mParametros.Legenda;
+                if (!string.IsNullOrEmpty(Legenda))
                 {
-                    ContagemLegenda = unidade.ToLower();
+                    ContagemLegenda = Legenda.ToLower();
                 }
                 else
                 {
@@ -387,10 +387,10 @@ namespace UContagem
             }
             else
             {
-                unidade = UDados.Units.UDados.mParametros.Legenda;
-                if (!string.IsNullOrEmpty(unidade))
+                Legenda = UDados.Units.UDados.mParametros.Legenda;
+                if (!string.IsNullOrEmpty(Legenda))
                 {
-                    ContagemLegenda = unidade.ToLower();
+                    ContagemLegenda = Legenda.ToLower();
                 }
                 else
                 {

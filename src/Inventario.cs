@@ -302,7 +302,7 @@ namespace UInventario
 		{
 			if (UNet.Units.UNet.IsServerConnected())
 			{
-				if (!Elrevia.Delphi.TObjectHelper.Equals(UNet.Units.UNet.remoteIPAddress, System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor)) || UNet.Units.UNet.iPorta != UDados.Units.UDados.mParametros.Porta || UNet.Units.UNet.iBuffer != UDados.Units.UDados.mParametros.Buffer || UNet.Units.UNet.iTimeout != UDados.Units.UDados.mParametros.Timeout)
+				if (!object.Equals(UNet.Units.UNet.remoteIPAddress, System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor)) || UNet.Units.UNet.iPorta != UDados.Units.UDados.mParametros.Porta || UNet.Units.UNet.iBuffer != UDados.Units.UDados.mParametros.Buffer || UNet.Units.UNet.iTimeout != UDados.Units.UDados.mParametros.Timeout)
 				{
 					UNet.Units.UNet.DisconnectServer();
 					while (UNet.Units.UNet.IsServerConnected())

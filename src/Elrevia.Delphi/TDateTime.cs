@@ -641,7 +641,7 @@ namespace Elrevia.Delphi
 
         public object ToType(Type AType, IFormatProvider AProvider)
         {
-            if (TObjectHelper.Equals(AType, typeof(TDateTime)))
+            if (object.Equals(AType, typeof(TDateTime)))
             {
                 return this;
             }
