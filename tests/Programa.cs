@@ -97,7 +97,7 @@ public sealed class Programa
 			}
 			Form Tela = Topo();
 			Proximo();
-			if (Atual >= Passos.Count || Tela == null || !Passos[Atual].Key.IsAssignableFrom(Tela.GetType()) && !(Passos[Atual].Key == typeof(MessageBox) && Tela.GetType().Name == "MessageBoxForm"))
+			if (Atual >= Passos.Count || Tela == null || Conectando(Tela) || !Passos[Atual].Key.IsAssignableFrom(Tela.GetType()) && !(Passos[Atual].Key == typeof(MessageBox) && Tela.GetType().Name == "MessageBoxForm"))
 				return;
 			Action<Form> Passo = Passos[Atual++].Value;
 			Prazo = DateTime.Now.AddSeconds(10);
@@ -125,6 +125,13 @@ public sealed class Programa
 			Tela.DialogResult = DialogResult.Cancel;
 		else
 			Tela.Close();
+	}
+
+	// While a screen connects to InvPPC its handler lets the timers tick (Application.DoEvents): its steps wait for the end.
+	private static bool Conectando(Form Tela)
+	{
+		FieldInfo Mensagem = Tela.GetType().GetField("txMensagem", BindingFlags.NonPublic | BindingFlags.Instance);
+		return Mensagem != null && ((Label)Mensagem.GetValue(Tela)).Text == "Conectando...";
 	}
 
 	private static Form Topo()
