@@ -181,43 +181,43 @@ namespace UListagem
 
                 DataGrid1.DataSource = UDados.DContagem.Tables[0];
 
-                DataGridTableStyle Tabl = null;
-                DataGridTextBoxColumn col1 = null;
+                DataGridTableStyle TableStyle = null;
+                DataGridTextBoxColumn Column = null;
 
                 try
                 {
-                    Tabl = new DataGridTableStyle();
-                    Tabl.MappingName = "Contagem";
+                    TableStyle = new DataGridTableStyle();
+                    TableStyle.MappingName = "Contagem";
 
-                    col1 = new DataGridTextBoxColumn();
-                    col1.HeaderText = "Código";
-                    col1.MappingName = "Codigo";
-                    col1.Width = 124;
-                    Tabl.GridColumnStyles.Add(col1);
-                    TObjectHelper.Free(col1);
+                    Column = new DataGridTextBoxColumn();
+                    Column.HeaderText = "Código";
+                    Column.MappingName = "Codigo";
+                    Column.Width = 124;
+                    TableStyle.GridColumnStyles.Add(Column);
+                    TObjectHelper.Free(Column);
 
-                    col1 = new DataGridTextBoxColumn();
-                    col1.HeaderText = "Quantidade";
-                    col1.MappingName = "Quantidade";
-                    col1.Width = 70;
-                    Tabl.GridColumnStyles.Add(col1);
-                    TObjectHelper.Free(col1);
+                    Column = new DataGridTextBoxColumn();
+                    Column.HeaderText = "Quantidade";
+                    Column.MappingName = "Quantidade";
+                    Column.Width = 70;
+                    TableStyle.GridColumnStyles.Add(Column);
+                    TObjectHelper.Free(Column);
 
-                    col1 = new DataGridTextBoxColumn();
-                    col1.HeaderText = "Data";
-                    col1.MappingName = "Data";
-                    col1.Width = 60;
-                    Tabl.GridColumnStyles.Add(col1);
-                    TObjectHelper.Free(col1);
+                    Column = new DataGridTextBoxColumn();
+                    Column.HeaderText = "Data";
+                    Column.MappingName = "Data";
+                    Column.Width = 60;
+                    TableStyle.GridColumnStyles.Add(Column);
+                    TObjectHelper.Free(Column);
 
-                    col1 = new DataGridTextBoxColumn();
-                    col1.HeaderText = "Hora";
-                    col1.MappingName = "Hora";
-                    col1.Width = 48;
-                    Tabl.GridColumnStyles.Add(col1);
-                    TObjectHelper.Free(col1);
+                    Column = new DataGridTextBoxColumn();
+                    Column.HeaderText = "Hora";
+                    Column.MappingName = "Hora";
+                    Column.Width = 48;
+                    TableStyle.GridColumnStyles.Add(Column);
+                    TObjectHelper.Free(Column);
 
-                    DataGrid1.TableStyles.Add(Tabl);
+                    DataGrid1.TableStyles.Add(TableStyle);
                     DataGrid1.Refresh();
                 }
                 catch (Exception e)
