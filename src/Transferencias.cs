@@ -206,16 +206,16 @@ public class Transferencias : Form
 						UDados.Units.UDados.AbreProdutos();
 						int registros = UDados.Units.UDados.TProdutos.Rows.Count;
 						UDados.Units.UDados.GravaProdutos();
-						if (registros >= 0 && !UNet.Units.UNet.hasError)
-						{
-							this.ShowMessage(SysUtils.Format("%s: %d registros recebidos", new object[]
-							{
-								"Produtos",
-								registros
-							}), Color.SteelBlue);
-						}
 						if (!UNet.Units.UNet.hasError)
 						{
+							if (registros >= 0)
+							{
+								this.ShowMessage(SysUtils.Format("%s: %d registros recebidos", new object[]
+								{
+									"Produtos",
+									registros
+								}), Color.SteelBlue);
+							}
 							MessageBox.Show("Arquivo recebido!");
 						}
 					}
