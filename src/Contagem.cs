@@ -591,7 +591,10 @@ namespace UContagem
             UNet.Units.UNet.ErrorMessage = "";
             try
             {
-                UNet.Units.UNet.remoteIPAddress = System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
+                if (!string.IsNullOrEmpty(UDados.Units.UDados.mParametros.Servidor))
+                {
+                    UNet.Units.UNet.remoteIPAddress = System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
+                }
                 UNet.Units.UNet.iPorta = System.Convert.ToUInt16(UDados.Units.UDados.mParametros.Porta);
                 UNet.Units.UNet.iBuffer = (ushort)UDados.Units.UDados.mParametros.Buffer;
                 UNet.Units.UNet.iTimeout = (uint)UDados.Units.UDados.mParametros.Timeout;

@@ -324,8 +324,11 @@ namespace UInventario
 			UNet.Units.UNet.ErrorMessage = "";
 			try
 			{
-				UNet.Units.UNet.remoteIPAddress = System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
-				UNet.Units.UNet.iPorta = (System.UInt16)System.Convert.ToInt16(UDados.Units.UDados.mParametros.Porta);
+				if (!string.IsNullOrEmpty(UDados.Units.UDados.mParametros.Servidor))
+				{
+					UNet.Units.UNet.remoteIPAddress = System.Net.IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
+				}
+				UNet.Units.UNet.iPorta = System.Convert.ToUInt16(UDados.Units.UDados.mParametros.Porta);
 				UNet.Units.UNet.iBuffer = (System.UInt16)UDados.Units.UDados.mParametros.Buffer;
 				UNet.Units.UNet.iTimeout = (System.UInt32)UDados.Units.UDados.mParametros.Timeout;
 			}

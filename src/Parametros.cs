@@ -286,7 +286,7 @@ namespace UParametros
 			if (e.KeyCode == System.Windows.Forms.Keys.Enter) {
 				e.Handled = true;
 				if (sender == edtLegenda)
-					edtPorta.Focus();
+					edtServidor.Focus();
 				else if (sender == edtServidor)
 					edtPorta.Focus();
 				else if (sender == edtPorta)

@@ -533,7 +533,10 @@ public class Transferencias : Form
 		UNet.Units.UNet.ErrorMessage = "";
 		try
 		{
-			UNet.Units.UNet.remoteIPAddress = IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
+			if (!string.IsNullOrEmpty(UDados.Units.UDados.mParametros.Servidor))
+			{
+				UNet.Units.UNet.remoteIPAddress = IPAddress.Parse(UDados.Units.UDados.mParametros.Servidor);
+			}
 			UNet.Units.UNet.iPorta = Convert.ToUInt16(UDados.Units.UDados.mParametros.Porta);
 			UNet.Units.UNet.iBuffer = (ushort)UDados.Units.UDados.mParametros.Buffer;
 			UNet.Units.UNet.iTimeout = (uint)UDados.Units.UDados.mParametros.Timeout;

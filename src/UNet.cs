@@ -49,6 +49,8 @@ namespace UNet.Units
 
         hasError = false;
         ErrorMessage = "";
+        if (ClientSocket != null)
+          ClientSocket.Close();
         ClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         remoteEndPoint = new IPEndPoint(remoteIPAddress, iPorta);
 
