@@ -118,7 +118,7 @@ namespace Elrevia.Delphi
         {
             string value = ToString();
             if (AFormat != null)
-                value = String.Format(AProvider, AFormat, value);
+                value = String.Format(AProvider, "{0:" + AFormat + "}", value);
             return value;
         }
 

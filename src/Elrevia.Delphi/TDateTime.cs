@@ -626,7 +626,7 @@ namespace Elrevia.Delphi
 
         public ulong ToUInt64(IFormatProvider AProvider)
         {
-            return Convert.ToUInt64(this.ToOADate());
+            return Convert.ToUInt64(System.Trunc(this.ToOADate()));
         }
 
         public string ToString(IFormatProvider AProvider)

@@ -411,7 +411,7 @@ namespace Elrevia.Delphi
 
         public Text WriteFloat(double Val, int Width, int Prec)
         {
-            if (Prec > 0)
+            if (Prec >= 0)
                 return WriteWideString(string.Format("{0," + Width.ToString() + ":F" + Prec.ToString() + "}", Val), Width);
             return WriteWideString(Val.ToString("0." + Units.System.StringOfChar('0', 14) + "E+" + Units.System.StringOfChar('0', 4)), Width);
         }

@@ -712,7 +712,9 @@ namespace Elrevia.Vcl
 		[TMethod(38)]
 		public static System.IntPtr StringToHGlobalAnsi(System.String AValue)
 		{
-			IntPtr Result = StringToHGlobalUni(AValue);
+			byte[] Sequence = Elrevia.Delphi.Units.System.StringToAnsi(AValue + "\0");
+			IntPtr Result = AllocHGlobal(Sequence.Length);
+			Marshal.Copy(Sequence, 0, Result, Sequence.Length);
 			return Result;
 		}
 

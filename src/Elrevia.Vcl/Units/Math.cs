@@ -20,11 +20,11 @@ namespace Elrevia.Vcl.Units
 		internal readonly static double C2;
 		static Math()
 		{
-			MinSingle = float.MinValue;
+			MinSingle = float.Epsilon;
 			MaxSingle = float.MaxValue;
-			MinDouble = double.MinValue;
+			MinDouble = double.Epsilon;
 			MaxDouble = double.MaxValue;
-			MinExtended = double.MinValue;
+			MinExtended = double.Epsilon;
 			MaxExtended = double.MaxValue;
 			MinComp = -9223372036854775807;
 			MaxComp = long.MaxValue;

@@ -35,7 +35,7 @@ namespace Elrevia.Vcl.Units
 		public static string DupeString([In] string AText, int ACount)
 		{
 			string _Result;
-			StringBuilder _Builder = new StringBuilder((AText != null ? AText.Length : 0) * ACount);
+			StringBuilder _Builder = new StringBuilder((AText != null ? AText.Length : 0) * (ACount > 0 ? ACount : 0));
 			if (ACount > 0)
 			{
 				do
